@@ -1061,7 +1061,8 @@ namespace GarnoFen
         private void AlscTable_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             // The value-changed handler is attached only on a cell click. Values written by
-            // ShowAlscTable before the first click therefore never reach it.
+            // ShowAlscTable before the first click therefore never reach it. It is attached once.
+            AlscTable.CellValueChanged -= this.AlscTable_CellValueChanged;
             AlscTable.CellValueChanged += new DataGridViewCellEventHandler(this.AlscTable_CellValueChanged);
         }
 
@@ -1069,6 +1070,8 @@ namespace GarnoFen
         {
             if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
             {
+                // The cell writes below must not run this handler again.
+                AlscTable.CellValueChanged -= this.AlscTable_CellValueChanged;
                 int cellValue;
                 DataGridViewCell cell = AlscTable.Rows[e.RowIndex].Cells[e.ColumnIndex];
 
@@ -1109,6 +1112,7 @@ namespace GarnoFen
                 {
                     GenTable.Enabled = true;
                 }
+                AlscTable.CellValueChanged += this.AlscTable_CellValueChanged;
             }
         }
 

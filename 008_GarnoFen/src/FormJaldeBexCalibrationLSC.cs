@@ -1358,6 +1358,8 @@ namespace GarnoFen
 
         private void ShowLSCTable()
         {
+            // Filling the cells must not run the edit handler, which redraws the table again.
+            LSCTable.CellValueChanged -= LSCTable_CellValueChanged;
             // 9 + 23 = 32 columns, one per table entry, matching TableSize.
             LSCTable.ColumnCount = CALI_LSC_RATIO_CHANNEL_SIZE+23;
             LSCTable.RowCount = 3;
@@ -1453,6 +1455,7 @@ namespace GarnoFen
                     LSCTable.Rows[i].Cells[j].Style.BackColor = Color.FromArgb(r,g,b);
                 }
             }
+            LSCTable.CellValueChanged += LSCTable_CellValueChanged;
         }
         #region Show Ratio Table or Map
         private void ShowLSC_CheckedChanged(object sender, EventArgs e)

@@ -968,6 +968,8 @@ namespace GarnoFen
 
         private void ShowRGBTable()
         {
+            // Filling the cells must not run the edit handler, which redraws the table again.
+            RGBTable.CellValueChanged -= RGBTable_CellValueChanged;
             RGBTable.ColumnCount = TableSize;
             // Output is channel-major with TableSize entries per channel: row c, column i shows
             // Output[16c + i].
@@ -1022,6 +1024,7 @@ namespace GarnoFen
             {
                 RGBTable.Rows[3].Cells[i].Value = Output[TableSize * 3 + i];
             }
+            RGBTable.CellValueChanged += RGBTable_CellValueChanged;
         }
 
         private void ShowOBC_CheckedChanged(object sender, EventArgs e)

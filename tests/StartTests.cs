@@ -1,0 +1,43 @@
+using System.Linq;
+using System.Windows.Forms;
+using GarnoFen;
+using LibComm;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        private static string StatusText(Form form)
+        {
+            return form.Controls.OfType<StatusStrip>().Single().Items[0].Text;
+        }
+
+        [Fact]
+        public void MainWindowHasThreeCalibrationTabsAndReadsDisconnected()
+        {
+            using (FormGarnoFen form = new FormGarnoFen())
+            {
+                form.Show();
+                TabControl tabs = form.Controls.OfType<TabControl>().Single();
+                Assert.Equal(3, tabs.TabPages.Count);
+                Assert.All(tabs.TabPages.Cast<TabPage>(), page => Assert.Single(page.Controls.OfType<Form>()));
+                Assert.Contains("Disconnect", StatusText(form));
+            }
+        }
+
+        [Fact]
+        public void HostOpensMainWindowConnectedToBoard()
+        {
+            using (Board board = new Board())
+            {
+                board.Write("GetOBC", new byte[144]);
+                using (Form form = IQTool.Program.CreateForm("FormGarnoFen", new IQComm(board.Folder, CONNECT_MODE.USB, ChipID.I5), ChipID.I5))
+                {
+                    form.Show();
+                    Assert.Contains("Connect. ChipID = I5", StatusText(form));
+                }
+            }
+        }
+    }
+}
