@@ -50,3 +50,66 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs the message loop of the test thread while the forms work, and answers the message
+    /// boxes they show, keeping their texts.
+    /// </summary>
+    internal static class Ui
+    {
+        public static readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// Pumps messages until the condition holds (true) or 10 seconds pass (false).
+        /// </summary>
+        public static bool Until(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                CloseMessageBoxes();
+                if (condition())
+                {
+                    return true;
+                }
+                System.Threading.Thread.Sleep(20);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// From now on, every message box is closed as soon as it shows, its text kept in
+        /// Messages.
+        /// </summary>
+        public static void AnswerMessageBoxes()
+        {
+            Messages.Clear();
+            if (s_Timer == null)
+            {
+                s_Timer = new System.Threading.Timer(state => CloseMessageBoxes(), null, 50, 50);
+            }
+        }
+
+        private static System.Threading.Timer s_Timer;
+
+        private static void CloseMessageBoxes()
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+            {
+                if (box.IsHandleCreated && box.Visible && box.Tag == null)
+                {
+                    box.Tag = "answered";
+                    string text = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box);
+                    lock (Messages)
+                    {
+                        Messages.Add(text);
+                    }
+                    box.BeginInvoke((Action)(() => box.DialogResult = DialogResult.OK));
+                }
+            }
+        }
+    }
+}

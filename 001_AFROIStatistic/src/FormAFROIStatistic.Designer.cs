@@ -129,7 +129,7 @@ namespace AFROIStatistic
             dataGridViewCellStyle3.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
             this.dgv_AFStatistic.RowHeadersDefaultCellStyle = dataGridViewCellStyle3;
             this.dgv_AFStatistic.RowHeadersVisible = false;
-            this.dgv_AFStatistic.RowTemplate.Height = 20;
+            this.dgv_AFStatistic.RowTemplate.Height = 24;
             this.dgv_AFStatistic.ShowCellToolTips = false;
             this.dgv_AFStatistic.Size = new System.Drawing.Size(468, 345);
             this.dgv_AFStatistic.TabIndex = 36;

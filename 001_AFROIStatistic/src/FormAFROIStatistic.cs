@@ -112,7 +112,7 @@ namespace AFROIStatistic
             this.chart_AFStatistic.ChartAreas[0].AxisX.Interval = 100;
             this.chart_AFStatistic.ChartAreas[0].AxisX.Minimum = 0;
             this.chart_AFStatistic.ChartAreas[0].AxisX.LabelAutoFitStyle = LabelAutoFitStyles.None;
-            this.chart_AFStatistic.ChartAreas[0].AxisX.LabelStyle.Font = new Font("Calibrin", 10, FontStyle.Regular);
+            this.chart_AFStatistic.ChartAreas[0].AxisX.LabelStyle.Font = new Font("Calibri", 10, FontStyle.Regular);
             this.chart_AFStatistic.ChartAreas[0].AxisY.Maximum = AF_AXIS_Y_MAX;
             this.chart_AFStatistic.ChartAreas[0].AxisY.Interval = 100;
             this.chart_AFStatistic.ChartAreas[0].AxisY.Minimum = 0;
@@ -124,7 +124,7 @@ namespace AFROIStatistic
             this.chart_Histogram.ChartAreas[0].AxisX.Interval = 8;
             this.chart_Histogram.ChartAreas[0].AxisX.Minimum = 0;
             this.chart_Histogram.ChartAreas[0].AxisX.LabelAutoFitStyle = LabelAutoFitStyles.None;
-            this.chart_Histogram.ChartAreas[0].AxisX.LabelStyle.Font = new Font("Calibrin", 10, FontStyle.Regular);
+            this.chart_Histogram.ChartAreas[0].AxisX.LabelStyle.Font = new Font("Calibri", 10, FontStyle.Regular);
             this.chart_Histogram.ChartAreas[0].AxisY.Maximum = AE_AXIS_Y_MAX;
             this.chart_Histogram.ChartAreas[0].AxisY.Interval = 200;
             this.chart_Histogram.ChartAreas[0].AxisY.Minimum = 0;
@@ -192,7 +192,7 @@ namespace AFROIStatistic
             //Add Column
             for (int i = 0; i < gStrROIColumn.Length; i++)
             {
-                m_dtRoiStats.Columns.Add(gStrROIColumn[i], typeof(Int32));
+                m_dtRoiStats.Columns.Add(gStrROIColumn[i], typeof(UInt64));
             }
             //Add Row
             for (int i = 0; i < AF_ROI_NUM; i++)
@@ -341,7 +341,8 @@ namespace AFROIStatistic
                 strError = GetHistogramFromBuffer(HwHistogramBuffer);
                 try
                 {
-                    Invoke(new PluginMethodHandler(PlotHistogramArea));
+                    if ("" == strError)
+                        Invoke(new PluginMethodHandler(PlotHistogramArea));
                 }
                 catch (Exception ex)
                 {

@@ -47,6 +47,35 @@ namespace System.Windows.Forms.DataVisualization.Charting
         Number,
     }
 
+    public enum ChartDashStyle
+    {
+        NotSet,
+        Dash,
+        DashDot,
+        DashDotDot,
+        Dot,
+        Solid,
+    }
+
+    public enum TextOrientation
+    {
+        Auto,
+        Horizontal,
+    }
+
+    [Flags]
+    public enum LabelAutoFitStyles
+    {
+        None = 0,
+    }
+
+    public class Grid
+    {
+        public Color LineColor { get; set; } = Color.Black;
+
+        public ChartDashStyle LineDashStyle { get; set; } = ChartDashStyle.Solid;
+    }
+
     public enum ChartElementType
     {
         Nothing,
@@ -141,6 +170,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public string Title { get; set; } = "";
 
+        public TextOrientation TextOrientation { get; set; }
+
+        public LabelAutoFitStyles LabelAutoFitStyle { get; set; }
+
+        public Grid MajorGrid { get; } = new Grid();
+
         /// <summary>
         /// The axis value at a pixel of the chart, from the plot area drawn last.
         /// </summary>
@@ -223,6 +258,20 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class DataPointCollection : Collection<DataPoint>
     {
+        internal Series Owner;
+
+        protected override void InsertItem(int index, DataPoint item)
+        {
+            base.InsertItem(index, item);
+            Owner.Redraw();
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            Owner.Redraw();
+        }
+
         public int AddXY(object xValue, params object[] yValue)
         {
             Add(new DataPoint { XValue = Convert.ToDouble(xValue), YValues = yValue.Select(y => Convert.ToDouble(y)).ToArray() });
@@ -232,11 +281,23 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class Series
     {
+        private bool m_Enabled = true;
+
+        internal Chart Owner;
+
         public Series()
         {
+            Points = new DataPointCollection { Owner = this };
         }
 
         public Series(string name)
+            : this()
+        {
+            Name = name;
+        }
+
+        public Series(string name, int yValues)
+            : this()
         {
             Name = name;
         }
@@ -253,13 +314,27 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public Font Font { get; set; }
 
-        public bool Enabled { get; set; } = true;
+        public bool Enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; Redraw(); }
+        }
 
         public bool IsVisibleInLegend { get; set; } = true;
 
         public int BorderWidth { get; set; } = 1;
 
-        public DataPointCollection Points { get; } = new DataPointCollection();
+        public string ToolTip { get; set; } = "";
+
+        public DataPointCollection Points { get; private set; }
+
+        internal void Redraw()
+        {
+            if (Owner != null && Owner.IsHandleCreated)
+            {
+                Owner.Invalidate();
+            }
+        }
     }
 
     public class HitTestResult
@@ -275,11 +350,26 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw, true);
             BackColor = Color.White;
+            Series.Changed += (sender, e) =>
+            {
+                foreach (Series series in Series)
+                {
+                    series.Owner = this;
+                }
+                if (IsHandleCreated)
+                {
+                    Invalidate();
+                }
+            };
         }
 
         public NamedCollection<ChartArea> ChartAreas { get; } = new NamedCollection<ChartArea>(area => area.Name);
 
         public NamedCollection<Series> Series { get; } = new NamedCollection<Series>(series => series.Name);
+
+        public Color BorderlineColor { get; set; }
+
+        public ChartDashStyle BorderlineDashStyle { get; set; }
 
         public NamedCollection<Legend> Legends { get; } = new NamedCollection<Legend>(legend => legend.Name);
 
