@@ -33,7 +33,12 @@ namespace Tests
 
         public byte[] Read(string api)
         {
-            return File.ReadAllBytes(this[api]);
+            using (FileStream file = new FileStream(this[api], FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                byte[] data = new byte[file.Length];
+                file.Read(data, 0, data.Length);
+                return data;
+            }
         }
 
         public void Dispose()

@@ -123,7 +123,7 @@ namespace ColorPicker
         private void timer1_Tick(object sender, EventArgs e)
         {
             Point pt = new Point();
-            GetCursorPos(ref pt);
+            pt = Cursor.Position;
             Color temp = GetColorAt(pt);
 
             labelR.Text = "R : " + temp.R;

@@ -450,7 +450,7 @@ namespace NorraNia
             }else if (type == (uint)RAW_DATA_TYPE.RAW_DATA_YUV)
             {
                 YUV_FORMAT_TYPE yuv_format = (YUV_FORMAT_TYPE)fromat;
-                if(yuv_format == YUV_FORMAT_TYPE.YUV_YUYV_FORMAT)
+                if(yuv_format == YUV_FORMAT_TYPE.YUV_FORMAT_422)
                 {
                     // Any other YUV index, and any other type, also leaves frame_format at 0.
                     frame_format = 0;
@@ -615,7 +615,7 @@ namespace NorraNia
             if ((type != (uint)RAW_DATA_TYPE.RAW_DATA_BAYER) && (type != (uint)RAW_DATA_TYPE.RAW_DATA_YUV))
             {
                 ChangeStatus("Not support transmission format.");
-                return iRet;
+                return -1;
             }
 
             try
@@ -851,6 +851,8 @@ namespace NorraNia
             ChangeStatus("Uploading Raw File.");
             if (UploadRawFile(rawSetting.RawType, rawSetting.RawPath) != 0)
             {
+                // Nothing was injected, so the switch goes off again.
+                SendInjectRawSwitch(false);
                ChangeButtonStatus(true, false, true);
                 MessageBox.Show("Upload Raw Data Fail.");
                 return;

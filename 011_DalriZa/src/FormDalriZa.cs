@@ -314,11 +314,11 @@ namespace DalriZa
                                
                                         SendBuf[i] = byte.Parse(tmp_value.ToString());
                                         // Rewrites the box with the clamped values, so "300, 7"
-                                        // becomes "255,7". A single value keeps a trailing comma:
-                                        // "5" becomes "5,". Each rewrite raises TextChanged, which
-                                        // disables Run again, so every resend needs a fresh Enter.
+                                        // becomes "255,7", and "5" stays "5". Each rewrite raises
+                                        // TextChanged, which disables Run again, so every resend
+                                        // needs a fresh Enter.
                                         if (i == 0)
-                                            this.FilePathTextBox.Text = tmp_value.ToString() + ",";
+                                            this.FilePathTextBox.Text = tmp_value.ToString() + (iDataByte > 1 ? "," : "");
                                         else if (i == iDataByte - 1)
                                             this.FilePathTextBox.Text = this.FilePathTextBox.Text + tmp_value.ToString();
                                         else

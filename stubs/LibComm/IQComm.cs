@@ -222,7 +222,7 @@ namespace LibComm
             }
             byte[] payload = new byte[len - 8];
             Array.Copy(buf, 8, payload, 0, payload.Length);
-            File.WriteAllBytes(ApiFile(BitConverter.ToInt16(buf, 0)), payload);
+            Store(ApiFile(BitConverter.ToInt16(buf, 0)), payload);
             return Response(true);
         }
 
@@ -244,7 +244,7 @@ namespace LibComm
             }
             byte[] data = new byte[len];
             Array.Copy(buf, data, len);
-            File.WriteAllBytes(Path.Combine(m_BoardFolder, "upload_" + type + "_" + fileType + ".bin"), data);
+            Store(Path.Combine(m_BoardFolder, "upload_" + type + "_" + fileType + ".bin"), data);
             return Response(true);
         }
 
@@ -301,6 +301,17 @@ namespace LibComm
                 }
             }
             return Path.Combine(m_BoardFolder, name + ".bin");
+        }
+
+        /// <summary>
+        /// Writes a board file; a reader of the board folder may have it open meanwhile.
+        /// </summary>
+        private static void Store(string path, byte[] data)
+        {
+            using (FileStream file = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+            {
+                file.Write(data, 0, data.Length);
+            }
         }
 
         private static IQ_CMD_RESPONSE_S Response(bool success)
