@@ -160,9 +160,9 @@ namespace ElvaRo
         {
             TreeNode node = treePageItem.GetNodeAt(new Point(e.X, e.Y));
 
-            // The root node has no Name, so clicking it does nothing. Any named node other than
-            // H264 opens the H265 page.
-            if (!string.IsNullOrEmpty(node.Name))
+            // The root node has no Name, and blank space has no node, so clicking them does
+            // nothing. Any named node other than H264 opens the H265 page.
+            if (node != null && !string.IsNullOrEmpty(node.Name))
             {
                 TitleLabel.Text = node.Name;
                 string rcMode;
@@ -174,6 +174,8 @@ namespace ElvaRo
                 {
                     rcMode = "H265CBR";
                 }
+                // Write takes its mode from the combo, so it follows the page.
+                RcModeComboBox.SelectedItem = rcMode;
                 ChangeSettingPage(rcMode);
             }
         }
@@ -725,6 +727,12 @@ namespace ElvaRo
             }
             // This read is used only to learn the device's current encoder type. The values
             // written come from the tables.
+            if (Payload == null)
+            {
+                MsgLog("Current Channel Not Create.");
+                ChangeCpmpentStatus(true, true);
+                return;
+            }
             UInt32 type = BitConverter.ToUInt32(Payload, header_size);
             string encodeType = getEncodeAndRcMode((RC_MODE_TYPE)type);
 
