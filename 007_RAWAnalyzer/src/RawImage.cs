@@ -54,8 +54,9 @@ namespace RAWAnalyzer
 
         /// <summary>
         /// Subtracts each channel's black level, then stretches the rest back to full scale: out =
-        /// (val - ob) * max / (max - ob), rounded and capped at max. With 12 input bits (max 4095)
-        /// and ob 64, a value of 2112 becomes 2048 and then (2048*4095 + 2015) / 4031 = 2081.
+        /// (val - ob) * max / (max - ob), rounded and capped at max. The samples and the black
+        /// levels are in OutputDataBits, the scale OpenFile gives. With max 4095 and ob 64, a value
+        /// of 2112 becomes 2048 and then (2048*4095 + 2015) / 4031 = 2081.
         /// </summary>
         public void ApplyOB()
         {
@@ -66,8 +67,8 @@ namespace RAWAnalyzer
                 BAYER_COLOR coloridx;
                 uint val;
 
-                // Full-scale code for InputDataBits, e.g. 2^12 - 1 = 4095.
-                max_val = (int)(Math.Pow(2, m_RawType.InputDataBits) - 1);
+                // Full-scale code for OutputDataBits, e.g. 2^16 - 1 = 65535.
+                max_val = (int)(Math.Pow(2, m_RawType.OutputDataBits) - 1);
 
                 for (var j = 0; j < m_RawType.Height; j++)
                 {
@@ -109,8 +110,8 @@ namespace RAWAnalyzer
 
         /// <summary>
         /// Multiplies each site by its channel gain in 10-bit fixed point, where 1024 = 1.0. Adding
-        /// 512 rounds to nearest, and results are capped at 4095. For example, 1000 with gain 1536
-        /// gives (1536000 + 512) / 1024 = 1500.
+        /// 512 rounds to nearest, and results are capped at the OutputDataBits full scale. For
+        /// example, 1000 with gain 1536 gives (1536000 + 512) / 1024 = 1500.
         /// </summary>
         public void ApplyWB()
         {
@@ -119,6 +120,7 @@ namespace RAWAnalyzer
                 BAYER_COLOR coloridx;
                 int idx;
                 int val;
+                int max_val = (1 << m_RawType.OutputDataBits) - 1;
 
                 for (var j = 0; j < m_RawType.Height; j++)
                 {
@@ -131,19 +133,19 @@ namespace RAWAnalyzer
                         switch (coloridx)
                         {
                             case BAYER_COLOR.BAYER_COLOR_R:
-                                val = Math.Min(((val * m_ParamWB.Rgain) + 512) / 1024, 4095);
+                                val = Math.Min(((val * m_ParamWB.Rgain) + 512) / 1024, max_val);
                                 break;
 
                             case BAYER_COLOR.BAYER_COLOR_GR:
-                                val = Math.Min(((val * m_ParamWB.GRgain) + 512) / 1024, 4095);
+                                val = Math.Min(((val * m_ParamWB.GRgain) + 512) / 1024, max_val);
                                 break;
 
                             case BAYER_COLOR.BAYER_COLOR_GB:
-                                val = Math.Min(((val * m_ParamWB.GBgain) + 512) / 1024, 4095);
+                                val = Math.Min(((val * m_ParamWB.GBgain) + 512) / 1024, max_val);
                                 break;
 
                             case BAYER_COLOR.BAYER_COLOR_B:
-                                val = Math.Min(((val * m_ParamWB.Bgain) + 512) / 1024, 4095);
+                                val = Math.Min(((val * m_ParamWB.Bgain) + 512) / 1024, max_val);
                                 break;
                         }
                         m_BayerArray[idx] = Convert.ToUInt16(val);
@@ -457,9 +459,9 @@ namespace RAWAnalyzer
                             k_B9 = -(pix5x5[3, 1] - CrossCheck_v3(pix5x5, 3, 1, i, j));
                             k_B1 = -(pix5x5[1, 3] - CrossCheck_v3(pix5x5, 1, 3, i, j));
                             k_B3 = -(pix5x5[3, 3] - CrossCheck_v3(pix5x5, 3, 3, i, j));
-                            // The rounding constant 2 is added before a shift of OutputDataBits -
-                            // 10, not a fixed divide by 4.
-                            delta_avg = (k_B7 + k_B9 + k_B1 + k_B3 + 2) >> (m_RawType.OutputDataBits - 10);
+                            // The four terms are 10-bit values, so their rounded mean is a divide
+                            // by 4.
+                            delta_avg = (k_B7 + k_B9 + k_B1 + k_B3 + 2) >> 2;
                             rb_interp = Math.Max(Math.Min(apl_para - delta_avg, 1023), 0);
 
                             if( coloridx == BAYER_COLOR.BAYER_COLOR_R)
@@ -618,14 +620,12 @@ namespace RAWAnalyzer
         }
 
         /// <summary>
-        /// Packs m_RGBArray into a 24-bit preview, shifting each value by OutputDataBits - 8.
+        /// Packs m_RGBArray, which the demosaic leaves in 10 bits, into a 24-bit preview.
         /// </summary>
         public void RGBArrayToBitmap()
         {
             int idx = 0;
             byte[] Tmp = new byte[m_RGBArray.Length];
-            // Copied as one block, so rows land correctly only when Width*3 is a multiple of 4,
-            // because GDI+ pads each stride to 4 bytes. The default width of 1920 gives 5760.
             m_BmpRGBArray = new Bitmap(m_RawType.Width, m_RawType.Height, PixelFormat.Format24bppRgb);
 
             byte R, G, B;
@@ -637,9 +637,9 @@ namespace RAWAnalyzer
                     idx = j * m_RawType.Width + i;
 
                     //data order for bitmap will be B, G, R
-                    R = Convert.ToByte(m_RGBArray[idx, 0] >> (m_RawType.OutputDataBits - CONVERT8BITS));
-                    G = Convert.ToByte(m_RGBArray[idx, 1] >> (m_RawType.OutputDataBits - CONVERT8BITS));
-                    B = Convert.ToByte(m_RGBArray[idx, 2] >> (m_RawType.OutputDataBits - CONVERT8BITS));
+                    R = Convert.ToByte(m_RGBArray[idx, 0] >> (CONVERT10BITS - CONVERT8BITS));
+                    G = Convert.ToByte(m_RGBArray[idx, 1] >> (CONVERT10BITS - CONVERT8BITS));
+                    B = Convert.ToByte(m_RGBArray[idx, 2] >> (CONVERT10BITS - CONVERT8BITS));
 
                     // GDI+ 24-bit pixels are stored as B, G, R in memory.
                     Tmp[idx*3+0] = B;
@@ -652,15 +652,19 @@ namespace RAWAnalyzer
                                     new Rectangle(0, 0, m_BmpRGBArray.Width, m_BmpRGBArray.Height), 
                                     ImageLockMode.WriteOnly, 
                                     m_BmpRGBArray.PixelFormat);
-            System.Runtime.InteropServices.Marshal.Copy(Tmp, 0, data.Scan0, Tmp.Length);
+            // GDI+ pads each row to a multiple of 4 bytes, so the rows are copied one at a time.
+            for (var j = 0; j < m_RawType.Height; j++)
+            {
+                System.Runtime.InteropServices.Marshal.Copy(Tmp, j * m_RawType.Width * 3, data.Scan0 + j * data.Stride, m_RawType.Width * 3);
+            }
             m_BmpRGBArray.UnlockBits(data);
 
         }
 
         /// <summary>
         /// Shows the mosaic as coloured dots. Each site writes its value into its own channel only,
-        /// so a flat grey scene shows a red/green/blue grid. The same stride rule as
-        /// RGBArrayToBitmap applies.
+        /// so a flat grey scene shows a red/green/blue grid. Rows are copied as in
+        /// RGBArrayToBitmap.
         /// </summary>
         public void BayerArrayToBitmap()
         {
@@ -715,7 +719,10 @@ namespace RAWAnalyzer
                                     new Rectangle(0, 0, m_BmpBayerArray.Width, m_BmpBayerArray.Height),
                                     ImageLockMode.ReadWrite,
                                     m_BmpBayerArray.PixelFormat);
-            System.Runtime.InteropServices.Marshal.Copy(Tmp, 0, data.Scan0, Tmp.Length);
+            for (var j = 0; j < m_RawType.Height; j++)
+            {
+                System.Runtime.InteropServices.Marshal.Copy(Tmp, j * m_RawType.Width * 3, data.Scan0 + j * data.Stride, m_RawType.Width * 3);
+            }
             m_BmpBayerArray.UnlockBits(data);
 
         }
