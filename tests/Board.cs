@@ -94,7 +94,18 @@ namespace Tests
             Messages.Clear();
             if (s_Timer == null)
             {
-                s_Timer = new System.Threading.Timer(state => CloseMessageBoxes(), null, 50, 50);
+                // A box shown on a worker thread is answered from here; the form list may change
+                // meanwhile, and the next tick tries again.
+                s_Timer = new System.Threading.Timer(state =>
+                {
+                    try
+                    {
+                        CloseMessageBoxes();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }, null, 50, 50);
             }
         }
 

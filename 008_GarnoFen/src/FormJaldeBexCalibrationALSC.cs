@@ -1643,10 +1643,11 @@ namespace GarnoFen
                     Buffer.BlockCopy(DeltaYLut, 0, rawdata, start_addr, LutSize);
                     start_addr += LutSize;
 
+                    // One whole colour block (three CT slots) per pass, as in the shading layout.
                     for (int i = 0; i < 3; i++)
                     {
-                        Buffer.BlockCopy(Output_t, (TableSize * 2 * i),
-                            rawdata, start_addr, TableSize * 2);
+                        Buffer.BlockCopy(Output_t, (TableSize * 2 * 3 * i),
+                            rawdata, start_addr, TableSize * 2 * 3);
                         start_addr += TableSize * 2 * 3;
                     }
 
@@ -1689,13 +1690,12 @@ namespace GarnoFen
                     switch (m_chipID)
                     {
                         case ChipID.I2:
-                            int start_addr = 12;
+                            int start_addr = 12 + (TableSize * 2 * CTIndex);
                             for (int i = 0; i < 3; i++)
                             {
                                 // I2 takes colour i's CTIndex slot from Output_t. The destination
-                                // starts at byte 12 and advances one colour block (TableSize·6
-                                // bytes) per pass, so the data lands in the first CT slot of each
-                                // colour in the packet.
+                                // starts at that CT slot of the first colour block and advances
+                                // one colour block (TableSize·6 bytes) per pass.
                                 Buffer.BlockCopy(Output_t, (TableSize * 2 * 3 * i) + ((CTIndex) * TableSize * 2),
                                     rawdata, start_addr, TableSize * 2);
                                 start_addr += TableSize * 2 * 3;
@@ -2070,12 +2070,9 @@ namespace GarnoFen
             {
                 if (fileDialog.ShowDialog() == DialogResult.OK)
                 {
+                    // The .data path stays in the text box, where Cali Apply reads it; the raw file
+                    // stays the one the calculation uses.
                     FilePathTextBox.Text = fileDialog.FileName;
-                    // m_strFileName becomes the .data path. OpenImageFile decodes only .raw, so
-                    // the image is unchanged, but handlers that test for a non-empty file name now
-                    // treat a file as loaded.
-                    m_strFileName = fileDialog.FileName;
-                    OpenImageFile(m_strFileName);
                     GenTable.Enabled = false;
                     btn_ApplyToCamera.Enabled = false;
                     CaliApply.Enabled = true;
@@ -2183,9 +2180,8 @@ namespace GarnoFen
             {
                 UInt16 cellValue = (UInt16)Convert.ToDouble(GridX_TextBox.Text);
 
-                // The grid size is checked against the raw width only. It is not checked against
-                // GridX_MAX, which the table arrays are sized by.
-                if (cellValue >= 0 && cellValue <= gRawImage.m_RawType.Width)
+                // The grid size is checked against GridX_MAX, which the table arrays are sized by.
+                if (cellValue >= 0 && cellValue <= GridX_MAX)
                 {
                     GridX = Convert.ToByte(cellValue);
                 }
@@ -2193,7 +2189,7 @@ namespace GarnoFen
                 {
                     GridX_TextBox.Text = GridX_MAX.ToString();
                     MessageBox.Show("GridX is out of bound (range: 0~"
-                        + gRawImage.m_RawType.Width + ").");
+                        + GridX_MAX + ").");
                 }
 
                 if (m_strFileName != "")
@@ -2210,7 +2206,7 @@ namespace GarnoFen
             {
                 UInt16 cellValue = (UInt16)Convert.ToDouble(GridY_TextBox.Text);
 
-                if (cellValue >= 0 && cellValue <= gRawImage.m_RawType.Height)
+                if (cellValue >= 0 && cellValue <= GridY_MAX)
                 {
                     GridY = Convert.ToByte(cellValue);
                 }
@@ -2218,7 +2214,7 @@ namespace GarnoFen
                 {
                     GridY_TextBox.Text = GridY_MAX.ToString();
                     MessageBox.Show("GridY is out of bound (range: 1~"
-                        + gRawImage.m_RawType.Height + ").");
+                        + GridY_MAX + ").");
                 }
 
                 if (m_strFileName != "")

@@ -1365,7 +1365,7 @@ namespace GarnoFen
             LSCTable.RowCount = 3;
             double nNoramlize = 0;
             // The colour scale maximum follows the table precision: 255 for I2 and I3, and 1023
-            // for I5 and above.
+            // for I3A and above.
             switch (m_chipID)
             {
                 case ChipID.I2:
@@ -1375,7 +1375,7 @@ namespace GarnoFen
                     nNoramlize = 255;
                     break;
                 default:
-                    if ((int)m_chipID >= (int)ChipID.I5)
+                    if ((int)m_chipID >= (int)ChipID.I3A)
                     {
                         labelMax.Text = "1023";
                         labelMid.Text = "511";
@@ -1766,13 +1766,12 @@ namespace GarnoFen
                 {
                     Debug_log = "ChipName = " + ChipName + "\n";
                     Debug_log += "LSC api includes Shading table.\n";
-                    // Buffer.BlockCopy counts offsets and lengths in bytes, not in UInt16
-                    // elements, for both the source array and myCmd.
+                    // The packet holds one byte per entry, in the same channel-major order as
+                    // Output_t: 3 channels x 3 colour temperatures x 32 entries.
                     nDest = 12;
-                    for (byte count = 0; count < 3; count++)
+                    for (int n = 0; n < 3 * 3 * TableSize; n++)
                     {
-                        Buffer.BlockCopy(Output_t, 96 * count, myCmd, nDest, 3 * TableSize); //R,G,Bchannel的矩陣轉換成1Dimension
-                        nDest += 96;
+                        myCmd[nDest + n] = (byte)Output_t[n]; //R,G,Bchannel的矩陣轉換成1Dimension
                     }
 
                     if (m_ConnectMode == CONNECT_MODE.E_CONNECT_MODE_USB)
@@ -1797,12 +1796,15 @@ namespace GarnoFen
                 {
                     Debug_log = "ChipName = " + ChipName + "\n";
                     Debug_log += "LSC api includes Shading table.\n";
-                    // Each 96-byte channel block is written starting 32 * CTIndex bytes in.
-                    // Example: CTIndex 1 starts the R copy at byte 12 + 32 = 44.
+                    // Each 96-byte channel block is written starting 32 * CTIndex bytes in, one
+                    // byte per entry. Example: CTIndex 1 starts the R copy at byte 12 + 32 = 44.
                     nDest = 12 + CTIndex * 32;
                     for (byte count = 0; count < 3; count++)
                     {
-                        Buffer.BlockCopy(Output, 96 * count + CTIndex * 32, myCmd, nDest, TableSize); //R,G,Bchannel的矩陣轉換成1Dimension
+                        for (int i = 0; i < TableSize; i++)
+                        {
+                            myCmd[nDest + i] = (byte)Output[TableSize * count + i]; //R,G,Bchannel的矩陣轉換成1Dimension
+                        }
                         nDest += 96;
                     }
 
@@ -2302,11 +2304,9 @@ namespace GarnoFen
                 // click yes
                 if (openFileDialog1.ShowDialog() == DialogResult.OK)
                 {
+                    // The .data path stays in the text box, where Cali Apply reads it; the raw file
+                    // stays the one the calculation uses.
                     FilePathTextBox.Text = openFileDialog1.FileName;
-                    // m_strFileName now names the .data file. OpenImageFile ignores it, and the
-                    // handlers that test m_strFileName also check LoadCaliData.
-                    m_strFileName = openFileDialog1.FileName;
-                    OpenImageFile(m_strFileName);
                     GenTable.Enabled = false;
                     btn_ApplyToCamera.Enabled = false;
                     CaliApply.Enabled = true;

@@ -48,7 +48,7 @@ namespace GarnoFen
 
 		/// <summary>
 		/// Subtracts the per-channel black level, then stretches the remaining range back to full
-		/// scale. With 12 input bits (max 4095) and R = 64, a pixel of 2000 becomes 1936, then
+		/// scale. With 12 output bits (max 4095) and R = 64, a pixel of 2000 becomes 1936, then
 		/// (1936 * 4095 + 2015) / 4031 = 1966.
 		/// </summary>
 		public void ApplyOB()
@@ -63,7 +63,7 @@ namespace GarnoFen
 
 			// Full scale is taken from InputDataBits even though the buffer was already rescaled
 			// to OutputDataBits in OpenFile; the two must agree for the clamp to match the data.
-			int maxOutputDataVal	= (int)(Math.Pow(2, m_RawType.InputDataBits) - 1);
+			int maxOutputDataVal	= (int)(Math.Pow(2, m_RawType.OutputDataBits) - 1);
 
 			for(Y = 0; Y < m_RawType.Height; Y++)
 			{
@@ -106,7 +106,7 @@ namespace GarnoFen
 
 		/// <summary>
 		/// Applies per-channel gains in 1/1024 units (1024 = 1.0), rounding to nearest and clipping
-		/// at 4095. Gain 1536 on a pixel of 1000 gives (1536000 + 512) / 1024 = 1500.
+		/// at the OutputDataBits full scale. Gain 1536 on a pixel of 1000 gives (1536000 + 512) / 1024 = 1500.
 		/// </summary>
 		public void ApplyWB()
 		{
@@ -130,16 +130,16 @@ namespace GarnoFen
 	            			switch(GetBayerPixelColor(X, Y))
 	            			{
 	            			case BAYER_COLOR.BAYER_COLOR_R:
-                                                pixel	= Math.Min(((pixel * m_ParamWB.Rgain + 512) / 1024), 4095);
+                                                pixel	= Math.Min(((pixel * m_ParamWB.Rgain + 512) / 1024), (1 << m_RawType.OutputDataBits) - 1);
 	                    			break;
 	            			case BAYER_COLOR.BAYER_COLOR_GR:
-                                                pixel	= Math.Min(((pixel * m_ParamWB.GRgain + 512) / 1024), 4095);
+                                                pixel	= Math.Min(((pixel * m_ParamWB.GRgain + 512) / 1024), (1 << m_RawType.OutputDataBits) - 1);
 	                    			break;
 	            			case BAYER_COLOR.BAYER_COLOR_GB:
-                                                pixel	= Math.Min(((pixel * m_ParamWB.GBgain + 512) / 1024), 4095);
+                                                pixel	= Math.Min(((pixel * m_ParamWB.GBgain + 512) / 1024), (1 << m_RawType.OutputDataBits) - 1);
 	                    			break;
 	            			case BAYER_COLOR.BAYER_COLOR_B:
-                                                pixel	= Math.Min(((pixel * m_ParamWB.Bgain + 512) / 1024), 4095);
+                                                pixel	= Math.Min(((pixel * m_ParamWB.Bgain + 512) / 1024), (1 << m_RawType.OutputDataBits) - 1);
 	                    			break;
 
 	            			default:
@@ -604,8 +604,8 @@ namespace GarnoFen
 			}
 		}
 		/// <summary>
-		/// Packs the RGB planes into BGR bytes for 24bpp. Channels are shifted down by
-		/// OutputDataBits - 8, which assumes they hold OutputDataBits-wide values.
+		/// Packs the RGB planes into BGR bytes for 24bpp. The demosaic leaves 10-bit values, so
+		/// channels are shifted down by 2.
 		/// </summary>
 		public void RGBArrayToBitmap()
 		{
@@ -622,9 +622,9 @@ namespace GarnoFen
 				for(int x = 0; x < m_RawType.Width; x++)
 				{
 					int nImageBufferPos	= (y * m_RawType.Width) + x;
-				        pR = Convert.ToByte(m_RGBArray[nImageBufferPos, 0] >> (m_RawType.OutputDataBits - 8));
-				        pG = Convert.ToByte(m_RGBArray[nImageBufferPos, 1] >> (m_RawType.OutputDataBits - 8));
-				        pB = Convert.ToByte(m_RGBArray[nImageBufferPos, 2] >> (m_RawType.OutputDataBits - 8));
+				        pR = Convert.ToByte(m_RGBArray[nImageBufferPos, 0] >> (10 - 8));
+				        pG = Convert.ToByte(m_RGBArray[nImageBufferPos, 1] >> (10 - 8));
+				        pB = Convert.ToByte(m_RGBArray[nImageBufferPos, 2] >> (10 - 8));
 
 					buf[i]	    = pB;
 					buf[i + 1]	= pG;
@@ -636,9 +636,9 @@ namespace GarnoFen
 
 			BitmapData	imageData;
 			imageData	= m_BmpRGBArray.LockBits(new Rectangle(0,0,m_BmpRGBArray.Width,m_BmpRGBArray.Height), ImageLockMode.WriteOnly, m_BmpRGBArray.PixelFormat);
-			// The whole buffer is copied as one block with no per-row stride padding, so rows line
-			// up only when Width * 3 is a multiple of 4.
-			System.Runtime.InteropServices.Marshal.Copy(buf, 0, imageData.Scan0, buf.Length);
+			// Rows are copied one at a time, because GDI+ pads each row to a multiple of 4 bytes.
+			for(int y = 0; y < m_RawType.Height; y++)
+				System.Runtime.InteropServices.Marshal.Copy(buf, y * m_RawType.Width * 3, imageData.Scan0 + y * imageData.Stride, m_RawType.Width * 3);
 			m_BmpRGBArray.UnlockBits(imageData);
 		}
         /// <summary>
@@ -691,7 +691,8 @@ namespace GarnoFen
 			}
 
 			BitmapData imageData	= m_BmpBayerArray.LockBits(new Rectangle(0, 0, m_BmpBayerArray.Width, m_BmpBayerArray.Height), ImageLockMode.ReadWrite, m_BmpBayerArray.PixelFormat);			
-			System.Runtime.InteropServices.Marshal.Copy(buf, 0, imageData.Scan0, buf.Length);
+			for(int y = 0; y < m_RawType.Height; y++)
+				System.Runtime.InteropServices.Marshal.Copy(buf, y * m_RawType.Width * 3, imageData.Scan0 + y * imageData.Stride, m_RawType.Width * 3);
 			m_BmpBayerArray.UnlockBits(imageData);
         }
         /// <summary>
