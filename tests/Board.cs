@@ -111,8 +111,39 @@ namespace Tests
 
         private static System.Threading.Timer s_Timer;
 
+        private static readonly System.Collections.Generic.Dictionary<Type, Action<Form>> s_Dialogs = new System.Collections.Generic.Dictionary<Type, Action<Form>>();
+
+        /// <summary>
+        /// Answers the next dialogs of type T: the action fills them in, then OK.
+        /// </summary>
+        public static void OnDialog<T>(Action<T> fill) where T : Form
+        {
+            AnswerMessageBoxes();
+            lock (s_Dialogs)
+            {
+                s_Dialogs[typeof(T)] = form => fill((T)form);
+            }
+        }
+
         private static void CloseMessageBoxes()
         {
+            foreach (Form dialog in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                Action<Form> fill;
+                lock (s_Dialogs)
+                {
+                    if (!s_Dialogs.TryGetValue(dialog.GetType(), out fill) || !dialog.IsHandleCreated || !dialog.Visible || dialog.Tag != null)
+                    {
+                        continue;
+                    }
+                }
+                dialog.Tag = "answered";
+                dialog.BeginInvoke((Action)(() =>
+                {
+                    fill(dialog);
+                    dialog.DialogResult = DialogResult.OK;
+                }));
+            }
             foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
             {
                 if (box.IsHandleCreated && box.Visible && box.Tag == null)

@@ -297,8 +297,13 @@ int32_t DoCalibrationLSC(void *handle, const LSC_PLUGIN_CTRL *ctrl, const uint16
     top = ctrl->uChipID <= 1 ? 255 : 1023;
     unity = (top + 1) / 4;
     for (plane = 0; plane < 3; plane++) {
+        /* An empty ring takes the level of the nearest ring inside it, or of the first ring
+           with samples. */
         for (i = 0; i < 32; i++)
-            level[plane][i] = n[plane][i] ? sum[plane][i] / n[plane][i] : (i ? level[plane][i - 1] : 0);
+            level[plane][i] = n[plane][i] ? sum[plane][i] / n[plane][i] : (i ? level[plane][i - 1] : -1);
+        for (i = 31; i >= 0; i--)
+            if (level[plane][i] < 0)
+                level[plane][i] = i < 31 ? level[plane][i + 1] : 0;
         for (i = 0; i < 32; i++) {
             double gain = level[plane][i] > 0 ? level[plane][0] / level[plane][i] : 1;
             if (ctrl->uRatioTableAdvEn)

@@ -1,0 +1,235 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GarnoFen;
+using LibComm;
+using Xunit;
+
+namespace Tests
+{
+    public class GarnoFenTests
+    {
+        private const int Width = 32, Height = 24;
+
+        /// <summary>
+        /// A 12-bit RGGB raw of Width x Height: each sample from its channel and position.
+        /// </summary>
+        private static string MakeRaw(Board board, Func<int, int, int, int> level)
+        {
+            string path = Path.Combine(board.Folder, "frame.raw");
+            File.WriteAllBytes(path, Enumerable.Range(0, Width * Height).SelectMany(i =>
+            {
+                int x = i % Width, y = i / Width;
+                int channel = (x % 2) + 2 * (y % 2);   // R, Gr, Gb, B
+                return BitConverter.GetBytes((ushort)level(channel, x, y));
+            }).ToArray());
+            return path;
+        }
+
+        private static Board MakeBoard(int alscTable)
+        {
+            Board board = new Board();
+            board.Write("GetOBC", new byte[144]);
+            board.Write("GetLSC", new byte[588]);
+            board.Write("GetALSC", new byte[4 + 18 * alscTable + 2]);
+            return board;
+        }
+
+        /// <summary>
+        /// The calibration form of type T inside the main window opened by the host.
+        /// </summary>
+        private static T Open<T>(Board board, ChipID chip, out Form main) where T : Form
+        {
+            Ui.AnswerMessageBoxes();
+            main = IQTool.Program.CreateForm("FormGarnoFen", new IQComm(board.Folder, CONNECT_MODE.ETHERNET, chip), chip);
+            main.Show();
+            TabControl tabs = main.Controls.OfType<TabControl>().Single();
+            T form = tabs.TabPages.Cast<TabPage>().SelectMany(page => page.Controls.OfType<T>()).Single();
+            tabs.SelectedTab = (TabPage)form.Parent;
+            Ui.Until(() => true);
+            return form;
+        }
+
+        private static object Field(Form form, string name)
+        {
+            return form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>
+        /// What Open Raw Image does with the file chosen, then Set Raw Format with the frame's
+        /// layout (12 bits in and out).
+        /// </summary>
+        private static void LoadRaw(Form form, string path, string calculateButton)
+        {
+            form.GetType().GetField("m_strFileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, path);
+            form.GetType().GetMethod("OpenImageFile").Invoke(form, new object[] { path });
+            Ui.OnDialog<FormRawSetting>(dialog =>
+            {
+                dialog.RawWidth = dialog.ClipWidth = Width;
+                dialog.RawHeight = dialog.ClipHeight = Height;
+                dialog.InputRawBitWidth = dialog.OutputRawBitWidth = 12;
+            });
+            Board.Find<Button>(form, "SetRawFormatButton").PerformClick();
+            Board.Find<Button>(form, calculateButton).Enabled = true;
+        }
+
+        private static int[] Row(DataGridView grid, int row)
+        {
+            return grid.Rows[row].Cells.Cast<DataGridViewCell>().Select(cell => Convert.ToInt32(cell.Value)).ToArray();
+        }
+
+        [Fact]
+        public void RawPreviewShowsTheFrameAtItsLevels()
+        {
+            using (Board board = MakeBoard(459))
+            {
+                Form main;
+                FormJaldeBexCalibrationOBC obc = Open<FormJaldeBexCalibrationOBC>(board, ChipID.I5, out main);
+                LoadRaw(obc, MakeRaw(board, (c, x, y) => new[] { 1000, 2000, 2000, 3000 }[c]), "CalOBGain");
+                Board.Find<CheckBox>(obc, "DemosaicingCheckBox").Checked = true;
+                Bitmap preview = (Bitmap)Field(obc, "m_bmpImage");
+                Assert.Equal(new Size(Width, Height), preview.Size);
+                Assert.Equal(Color.FromArgb(62, 125, 187), preview.GetPixel(5, 5));
+                main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ObcMeasuresTheBlackLevelsAndAppliesThem()
+        {
+            using (Board board = MakeBoard(459))
+            {
+                Form main;
+                FormJaldeBexCalibrationOBC obc = Open<FormJaldeBexCalibrationOBC>(board, ChipID.I5, out main);
+                LoadRaw(obc, MakeRaw(board, (c, x, y) => new[] { 64, 66, 68, 70 }[c]), "CalOBGain");
+                Board.Find<NumericUpDown>(obc, "CaliGainIndex_Numeric").Value = 3;
+                Board.Find<Button>(obc, "CalOBGain").PerformClick();
+                DataGridView table = Board.Find<DataGridView>(obc, "RGBTable");
+                Assert.Equal(new[] { 64, 66, 68, 70 }, Enumerable.Range(0, 4).Select(row => Row(table, row)[3]));
+                Assert.Equal(0, Row(table, 0)[2]);
+
+                // Api Apply: OpType 1, the table interleaved per gain column, written to the board.
+                Board.Find<Button>(obc, "btn_ApplyToCamera").PerformClick();
+                Assert.True(Ui.Until(() => board.Read("GetOBC")[4] == 1));
+                byte[] written = board.Read("GetOBC");
+                Assert.Equal(new ushort[] { 64, 66, 68, 70 }, Enumerable.Range(0, 4).Select(c => BitConverter.ToUInt16(written, 8 + 2 * (4 * 3 + c))));
+
+                // Cali Apply sends the library's data: the 64-entry table.
+                Board.Find<Button>(obc, "CaliApply").Enabled = true;
+                Board.Find<Button>(obc, "CaliApply").PerformClick();
+                Assert.True(Ui.Until(() => File.Exists(board["GetApplyOBC"])));
+                Assert.Equal(66, BitConverter.ToUInt16(board.Read("GetApplyOBC"), 2 * (16 + 3)));
+                main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ObcErrorPaths()
+        {
+            using (Board board = MakeBoard(459))
+            {
+                Form main;
+                FormJaldeBexCalibrationOBC obc = Open<FormJaldeBexCalibrationOBC>(board, ChipID.I5, out main);
+                // No raw chosen: nothing to calculate.
+                Assert.False(Board.Find<Button>(obc, "CalOBGain").Enabled);
+                board.Write("GetOBC", new byte[100]);
+                Board.Find<Button>(obc, "btn_ApplyToCamera").Enabled = true;
+                Board.Find<Button>(obc, "btn_ApplyToCamera").PerformClick();
+                Assert.True(Ui.Until(() => Ui.Messages.Contains("OBC api structure mismatch.")));
+                Assert.Equal(100, board.Read("GetOBC").Length);
+                main.Dispose();
+            }
+            using (Form main = new FormGarnoFen(new IQComm(), ChipID.I5, ApiVersion.v2))
+            {
+                Ui.AnswerMessageBoxes();
+                main.Show();
+                FormJaldeBexCalibrationOBC obc = main.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().SelectMany(page => page.Controls.OfType<FormJaldeBexCalibrationOBC>()).Single();
+                main.Controls.OfType<TabControl>().Single().SelectedTab = (TabPage)obc.Parent;
+                Ui.Until(() => true);
+                // A disconnected board leaves nothing to apply to.
+                Assert.False(Board.Find<Button>(obc, "btn_ApplyToCamera").Parent.Enabled);
+            }
+        }
+
+        [Fact]
+        public void LscGainsRiseFromTheCentreAndReachTheBoard()
+        {
+            using (Board board = MakeBoard(459))
+            {
+                Form main;
+                FormJaldeBexCalibrationLSC lsc = Open<FormJaldeBexCalibrationLSC>(board, ChipID.I5, out main);
+                // A flat field falling off with the distance from (16, 12).
+                LoadRaw(lsc, MakeRaw(board, (c, x, y) => (int)(2000 - 2 * ((x - 16) * (x - 16) + (y - 12) * (y - 12)))), "GenTable");
+                Board.Find<TextBox>(lsc, "InputCenterX_TextBox").Text = "16";
+                Board.Find<TextBox>(lsc, "InputCenterY_TextBox").Text = "12";
+                foreach (string box in new[] { "InputCenterX_TextBox", "InputCenterY_TextBox" })
+                {
+                    typeof(Control).GetMethod("OnPreviewKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Board.Find<TextBox>(lsc, box), new object[] { new PreviewKeyDownEventArgs(Keys.Enter) });
+                }
+                Board.Find<Button>(lsc, "GenTable").Enabled = true;
+                Board.Find<Button>(lsc, "GenTable").PerformClick();
+                int[] green = Row(Board.Find<DataGridView>(lsc, "LSCTable"), 1);
+                Assert.Equal(256, green[0]);
+                Assert.True(green[19] > green[9] && green[9] > green[3] && green[3] > 256, string.Join(",", green));
+
+                Board.Find<Button>(lsc, "btn_ApplyToCamera").PerformClick();
+                Assert.True(Ui.Until(() => BitConverter.ToUInt16(board.Read("GetLSC"), 4) == 16));
+                byte[] written = board.Read("GetLSC");
+                Assert.Equal(12, BitConverter.ToUInt16(written, 6));
+                Assert.Equal(green[3], BitConverter.ToUInt16(written, 210 - 8 + 2 * 3));
+                main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AlscGainsPerGridNodeAndApply()
+        {
+            using (Board board = MakeBoard(15 * 17))
+            {
+                Form main;
+                FormJaldeBexCalibrationALSC alsc = Open<FormJaldeBexCalibrationALSC>(board, ChipID.I3A, out main);
+                // Brighter on the left: the gain rises to the right.
+                LoadRaw(alsc, MakeRaw(board, (c, x, y) => 3000 - 60 * x), "GenTable");
+                Board.Find<Button>(alsc, "GenTable").PerformClick();
+                DataGridView table = Board.Find<DataGridView>(alsc, "AlscTable");
+                int[] row = Row(table, 8);
+                Assert.Equal(1024, row[7]);
+                Assert.True(row[0] < 1024 && row[14] > 1024 && row[14] > row[10], string.Join(",", row));
+
+                Board.Find<CheckBox>(alsc, "ApplyAll").Checked = true;
+                Board.Find<Button>(alsc, "btn_ApplyToCamera").PerformClick();
+                Assert.True(Ui.Until(() => BitConverter.ToUInt16(board.Read("GetALSC"), 4 + 2 * (8 * 15 + 7)) == 1024));
+                main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void DeltaLutsReachTheAlscCalculation()
+        {
+            using (Board board = MakeBoard(459))
+            {
+                Form main;
+                FormJaldeBexCalibrationALSC alsc = Open<FormJaldeBexCalibrationALSC>(board, ChipID.I5, out main);
+                LoadRaw(alsc, MakeRaw(board, (c, x, y) => 3000 - 60 * x), "GenTable");
+                Board.Find<Button>(alsc, "GenTable").PerformClick();
+                int[] uniform = Row(Board.Find<DataGridView>(alsc, "AlscTable"), 8);
+                // Wide steps first: the nodes move right, to darker places.
+                Ui.OnDialog<FormDeltaSetting>(dialog =>
+                {
+                    dialog.DeltaModeAdvEnable_Changed = true;
+                    dialog.DeltaXLut_Changed = Enumerable.Range(0, 26).Select(i => (byte)(i < 7 ? 30 : 10)).ToArray();
+                });
+                Board.Find<Button>(alsc, "SetDeltaFormatButton").PerformClick();
+                Board.Find<Button>(alsc, "GenTable").Enabled = true;
+                Board.Find<Button>(alsc, "GenTable").PerformClick();
+                int[] spaced = Row(Board.Find<DataGridView>(alsc, "AlscTable"), 8);
+                Assert.Equal(1024, spaced[13]);
+                Assert.True(spaced[3] < uniform[3] && spaced[20] < uniform[20]);
+                main.Dispose();
+            }
+        }
+    }
+}
