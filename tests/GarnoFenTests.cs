@@ -127,6 +127,32 @@ namespace Tests
         }
 
         [Fact]
+        public void ObcDumpsAndSendsCalibrationDataFiles()
+        {
+            using (Board board = MakeBoard(459))
+            {
+                Form main;
+                FormJaldeBexCalibrationOBC obc = Open<FormJaldeBexCalibrationOBC>(board, ChipID.I5, out main);
+                string raw = MakeRaw(board, (c, x, y) => new[] { 64, 66, 68, 70 }[c]);
+                LoadRaw(obc, raw, "CalOBGain");
+                Board.Find<CheckBox>(obc, "DumpData").Checked = true;
+                Board.Find<Button>(obc, "CalOBGain").PerformClick();
+                Assert.Equal(70, BitConverter.ToUInt16(File.ReadAllBytes(raw + ".OBC.data"), 2 * 48));
+
+                // Load Cali Data: the chosen .data file goes to the board as it is.
+                string data = Path.Combine(board.Folder, "cali.data");
+                File.WriteAllBytes(data, new byte[] { 1, 2, 3, 4, 5 });
+                Board.Find<CheckBox>(obc, "LoadCaliData").Checked = true;
+                Board.Find<TextBox>(obc, "FilePathTextBox").Text = data;
+                Board.Find<Button>(obc, "CaliApply").Enabled = true;
+                Board.Find<Button>(obc, "CaliApply").PerformClick();
+                Assert.True(Ui.Until(() => File.Exists(board["GetApplyOBC"])));
+                Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, board.Read("GetApplyOBC"));
+                main.Dispose();
+            }
+        }
+
+        [Fact]
         public void ObcErrorPaths()
         {
             using (Board board = MakeBoard(459))
