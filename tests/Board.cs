@@ -111,6 +111,11 @@ namespace Tests
 
         private static System.Threading.Timer s_Timer;
 
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
+        }
+
         private static readonly System.Collections.Generic.Dictionary<Type, Action<Form>> s_Dialogs = new System.Collections.Generic.Dictionary<Type, Action<Form>>();
 
         /// <summary>
@@ -125,8 +130,41 @@ namespace Tests
             }
         }
 
+        private static readonly System.Collections.Generic.Queue<string> s_Files = new System.Collections.Generic.Queue<string>();
+
+        /// <summary>
+        /// Answers the next open or save file dialog with that path.
+        /// </summary>
+        public static void OnFileDialog(string path)
+        {
+            AnswerMessageBoxes();
+            lock (s_Files)
+            {
+                s_Files.Enqueue(path);
+            }
+        }
+
         private static void CloseMessageBoxes()
         {
+            foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm" && f.Visible && f.Tag == null).ToArray())
+            {
+                string path;
+                lock (s_Files)
+                {
+                    if (s_Files.Count == 0)
+                    {
+                        continue;
+                    }
+                    path = s_Files.Dequeue();
+                }
+                dialog.Tag = "answered";
+                dialog.BeginInvoke((Action)(() =>
+                {
+                    ComboBox name = All(dialog).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown && box.GetType() == typeof(ComboBox));
+                    name.Text = path;
+                    All(dialog).OfType<Button>().First(button => button.Text.Replace("&", "") == "Open" || button.Text.Replace("&", "") == "Save").PerformClick();
+                }));
+            }
             foreach (Form dialog in Application.OpenForms.Cast<Form>().ToArray())
             {
                 Action<Form> fill;

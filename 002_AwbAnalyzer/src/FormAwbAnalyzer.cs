@@ -1939,7 +1939,7 @@ namespace AwbAnalyzer
                             while (!srTemp.EndOfStream)
                             {
                                 splitRow = srTemp.ReadLine().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                                if (splitRow.Length > 3)
+                                if (splitRow.Length > 4)
                                 {
                                     try
                                     {
@@ -1972,6 +1972,12 @@ namespace AwbAnalyzer
                                         strMsg = "Awb statistics file error!" + Environment.NewLine + "in line : " + i;
                                         break;
                                     }
+                                }
+                                else if (splitRow.Length > 0)
+                                {
+                                    // A row needs all five fields.
+                                    strMsg = "Awb statistics file error!" + Environment.NewLine + "in line : " + i;
+                                    break;
                                 }
                                 i++;
                             }
@@ -2079,9 +2085,9 @@ namespace AwbAnalyzer
                 if (dlgSaveFile.FileName != "")
                 {
                     strErr = SaveStatisticsToFile(m_sAwbImageStatis, dlgSaveFile.FileName);
-                    // The second file takes its name by replacing "csv" with "csv2": "run.csv"
-                    // becomes "run.csv2".
-                    strErr = SaveCTStatisticsToFile(m_sAwbCTStatis, dlgSaveFile.FileName.Replace("csv", "csv2"));
+                    // The second file takes the extension ".csv2": "run.csv" becomes "run.csv2".
+                    // Both files' errors are reported.
+                    strErr += SaveCTStatisticsToFile(m_sAwbCTStatis, Path.ChangeExtension(dlgSaveFile.FileName, ".csv2"));
                 }
             }
             if ((!strErr.Equals("")) && (dlgSaveFile.FileName != ""))

@@ -69,6 +69,46 @@ namespace System.Windows.Forms.DataVisualization.Charting
         None = 0,
     }
 
+    public enum MarkerStyle
+    {
+        None,
+        Square,
+        Circle,
+        Diamond,
+        Triangle,
+        Cross,
+        Star4,
+        Star5,
+        Star6,
+        Star10,
+    }
+
+    public enum Docking
+    {
+        Top,
+        Right,
+        Bottom,
+        Left,
+    }
+
+    public enum LabelOutsidePlotAreaStyle
+    {
+        Yes,
+        No,
+        Partial,
+    }
+
+    public class SmartLabelStyle
+    {
+        public LabelOutsidePlotAreaStyle AllowOutsidePlotArea { get; set; }
+
+        public bool IsMarkerOverlappingAllowed { get; set; }
+
+        public bool IsOverlappedHidden { get; set; }
+
+        public double MaxMovingDistance { get; set; }
+    }
+
     public class Grid
     {
         public Color LineColor { get; set; } = Color.Black;
@@ -170,6 +210,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public string Title { get; set; } = "";
 
+        public Font TitleFont { get; set; }
+
         public TextOrientation TextOrientation { get; set; }
 
         public LabelAutoFitStyles LabelAutoFitStyle { get; set; }
@@ -237,6 +279,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public bool IsTextAutoFit { get; set; } = true;
 
         public bool Enabled { get; set; } = true;
+
+        public Docking Docking { get; set; } = Docking.Right;
+
+        public string DockedToChartArea { get; set; } = "";
 
         public ElementPosition Position { get; } = new ElementPosition();
     }
@@ -323,6 +369,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public bool IsVisibleInLegend { get; set; } = true;
 
         public int BorderWidth { get; set; } = 1;
+
+        public ChartDashStyle BorderDashStyle { get; set; } = ChartDashStyle.Solid;
+
+        public MarkerStyle MarkerStyle { get; set; }
+
+        public int MarkerSize { get; set; } = 5;
+
+        public SmartLabelStyle SmartLabelStyle { get; } = new SmartLabelStyle();
 
         public string ToolTip { get; set; } = "";
 
