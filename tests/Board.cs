@@ -41,9 +41,16 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Removes the board's files. The folder stays, because Mono's file dialog opens again
+        /// in the folder it was last used in.
+        /// </summary>
         public void Dispose()
         {
-            Directory.Delete(Folder, true);
+            foreach (string file in Directory.GetFiles(Folder))
+            {
+                File.Delete(file);
+            }
         }
 
         /// <summary>
@@ -133,6 +140,20 @@ namespace Tests
         private static readonly System.Collections.Generic.Queue<string> s_Files = new System.Collections.Generic.Queue<string>();
 
         /// <summary>
+        /// The path the next file dialog gets.
+        /// </summary>
+        public static string PendingFile
+        {
+            get
+            {
+                lock (s_Files)
+                {
+                    return s_Files.Peek();
+                }
+            }
+        }
+
+        /// <summary>
         /// Answers the next open or save file dialog with that path.
         /// </summary>
         public static void OnFileDialog(string path)
@@ -146,22 +167,31 @@ namespace Tests
 
         private static void CloseMessageBoxes()
         {
-            foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm" && f.Visible && f.Tag == null).ToArray())
+            foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm" && f.Visible && f.Modal && f.Tag == null).ToArray())
             {
-                string path;
                 lock (s_Files)
                 {
                     if (s_Files.Count == 0)
                     {
                         continue;
                     }
-                    path = s_Files.Dequeue();
                 }
                 dialog.Tag = "answered";
                 dialog.BeginInvoke((Action)(() =>
                 {
-                    ComboBox name = All(dialog).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown && box.GetType() == typeof(ComboBox));
-                    name.Text = path;
+                    // The dialog's form is used again by the next dialog, so it is answered
+                    // only while it runs as a dialog.
+                    dialog.Tag = null;
+                    if (!dialog.Visible || !dialog.Modal)
+                    {
+                        return;
+                    }
+                    string path;
+                    lock (s_Files)
+                    {
+                        path = s_Files.Dequeue();
+                    }
+                    All(dialog).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown && box.GetType() == typeof(ComboBox)).Text = path;
                     All(dialog).OfType<Button>().First(button => button.Text.Replace("&", "") == "Open" || button.Text.Replace("&", "") == "Save").PerformClick();
                 }));
             }

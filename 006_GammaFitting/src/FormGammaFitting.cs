@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.IO; //file.
 using System.Diagnostics;
+using IspUtility;
 
 namespace GammaFitting
 {
@@ -100,6 +101,15 @@ namespace GammaFitting
         {
             InitializeComponent();
             this.Text = GAMMA_FITTING_FORM_NAME;
+            // The raw settings saved by the last Raw Setting apply again.
+            this.gRawType = (RAW_FORMAT)GammaFitting.Properties.Settings.Default.RawType;
+            this.gRawBitWidth = GammaFitting.Properties.Settings.Default.RawBitWidth;
+            this.gRawWidth = GammaFitting.Properties.Settings.Default.RawWidth;
+            this.gRawHeight = GammaFitting.Properties.Settings.Default.RawHeight;
+            this.gRawOBvalue = GammaFitting.Properties.Settings.Default.RawOB;
+            this.gRawOBratio = GammaFitting.Properties.Settings.Default.RawOBratio;
+            this.gRawRgain = GammaFitting.Properties.Settings.Default.RawRgain;
+            this.gRawBgain = GammaFitting.Properties.Settings.Default.RawBgain;
         }
 
        
@@ -504,10 +514,10 @@ namespace GammaFitting
             {
                 for (int n = 0; n < HIST_TOTAL_LEVEL; n++)
                 {
-                    yValue = yValue + histInfo.pHistY[n];
-                    rValue = rValue + histInfo.pHistR[n];
-                    gValue = gValue + histInfo.pHistG[n];
-                    bValue = bValue + histInfo.pHistB[n];
+                    yValue = yValue + (Decimal)histInfo.pHistY[n];
+                    rValue = rValue + (Decimal)histInfo.pHistR[n];
+                    gValue = gValue + (Decimal)histInfo.pHistG[n];
+                    bValue = bValue + (Decimal)histInfo.pHistB[n];
 
                     histCDF.pCdfY[n] = yValue / histInfo.TotalPixels;
                     histCDF.pCdfR[n] = rValue / histInfo.TotalPixels;
@@ -998,7 +1008,9 @@ namespace GammaFitting
                 {
 
                     this.m_bSelectsDown = false;
-                    this.m_ptSelectP1 = e.Location;
+                    // As in MouseMove, a point outside the shown image does not move the corner.
+                    if ((e.X >= 0) && (e.Y >= 0) && (e.X < picSource.Image.Width) && (e.Y < picSource.Image.Height))
+                        this.m_ptSelectP1 = e.Location;
 
                     // Must run before the reads below, because it writes m_rectSource in bitmap
                     // coordinates for the histogram and patch reads.
@@ -1045,7 +1057,8 @@ namespace GammaFitting
             if (m_bSelectsDown == true)
             {
                 m_bSelectsDown = false;
-                m_ptSelectP1 = e.Location;
+                if ((e.X >= 0) && (e.Y >= 0) && (e.X < picTarget.Image.Width) && (e.Y < picTarget.Image.Height))
+                    m_ptSelectP1 = e.Location;
 
                 Draw_OecfROI(ref picTarget, ref m_bmpTarget, m_ptSelectP0, m_ptSelectP1, ref m_rectTarget);
 
@@ -1163,22 +1176,25 @@ namespace GammaFitting
                     if ((strExtName != "") && (IMAGE_PPM_EXT.Contains((strExtName.ToLower()))))
                     {
 
+                        // The old bitmap goes only once the new one has loaded.
+                        Bitmap bmpLoaded = RawImage.ReadBitmapFromPPM(strFileName);
                         if (bmpImage != null)
                         {
                             bmpImage.Dispose();
                         }
 
-                        bmpImage = RawImage.ReadBitmapFromPPM(strFileName);
+                        bmpImage = bmpLoaded;
                         strResult = "";
                     }
                     else if ((strExtName != "") && (IMAGE_BMP_EXT.Contains((strExtName.ToLower()))))
                     {
+                        Bitmap bmpLoaded = new Bitmap(strFileName);
                         if (bmpImage != null)
                         {
                             bmpImage.Dispose();
                         }
 
-                        bmpImage = new Bitmap(strFileName);
+                        bmpImage = bmpLoaded;
                         strResult = "";
 
                     }

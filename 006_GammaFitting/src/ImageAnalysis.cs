@@ -612,6 +612,7 @@ namespace GammaFitting
 
             byte[] rgbValues;
             int index = 0;
+            int stride = 0;
 
             // The histogram must have exactly 256 bins, since Y is used directly as the index.
             if (histData.pHistArray.Length != GREY_SCALE_LEVEL || roiSelect == null || bmpImage == null)
@@ -628,6 +629,9 @@ namespace GammaFitting
             BitmapData bmpData = bmpImage.LockBits(rectImage, ImageLockMode.ReadOnly, pixelFormat);
             try
             {
+                // Rows are Stride bytes apart, padded to a multiple of 4.
+                stride = bmpData.Stride;
+                rgbValues = new byte[stride * bmpImage.Height];
                 Marshal.Copy(bmpData.Scan0, rgbValues, 0, rgbValues.Length);
             }
             catch
@@ -657,10 +661,8 @@ namespace GammaFitting
                 {
                     for (int x = sx; x < ex; x++)
                     {
-                        // Indexing assumes rows are packed at Width*3 bytes with no stride
-                        // padding, so it is exact only when Width*3 is a multiple of 4. Bytes are
-                        // stored B,G,R in Format24bppRgb, hence the reversed offsets.
-                        index = (y * bmpImage.Width + x) * bytesPerPixel;
+                        // Bytes are stored B,G,R in Format24bppRgb, hence the reversed offsets.
+                        index = y * stride + x * bytesPerPixel;
 
                         r = rgbValues[index + 2];  //R
                         g = rgbValues[index + 1];  //G

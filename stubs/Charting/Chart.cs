@@ -514,7 +514,13 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         private static string Label(Axis axis, double value)
         {
-            return string.IsNullOrEmpty(axis.LabelStyle.Format) ? value.ToString("0.##") : value.ToString(axis.LabelStyle.Format);
+            string format = axis.LabelStyle.Format;
+            if (string.IsNullOrEmpty(format))
+            {
+                return value.ToString("0.##");
+            }
+            // Integer formats such as "D" apply to the rounded value.
+            return format.StartsWith("D") ? ((long)Math.Round(value)).ToString(format) : value.ToString(format);
         }
 
         private void DrawSeries(Graphics g, ChartArea area, Series series)

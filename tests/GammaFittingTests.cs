@@ -1,0 +1,184 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GammaFitting;
+using LibComm;
+using Xunit;
+
+namespace Tests
+{
+    public class GammaFittingTests
+    {
+        /// <summary>
+        /// Cell offsets of the 12 patches in the marked box, in Draw_OecfROI's order.
+        /// </summary>
+        private static readonly float[,] Patches = { { 1.5f, 0 }, { 2.5f, 0 }, { 0.5f, 0.5f }, { 3.5f, 0.5f }, { 0, 1.5f }, { 4, 1.5f }, { 0, 2.5f }, { 4, 2.5f }, { 0.5f, 3.5f }, { 3.5f, 3.5f }, { 1.5f, 4 }, { 2.5f, 4 } };
+
+        /// <summary>
+        /// A 360 x 360 grey chart (shown at its own size) whose patch i has level(i), marked by a
+        /// drag over the whole picture.
+        /// </summary>
+        private static string MakeChart(string folder, string name, Func<int, int> level)
+        {
+            using (Bitmap chart = new Bitmap(360, 360, PixelFormat.Format24bppRgb))
+            using (Graphics g = Graphics.FromImage(chart))
+            {
+                g.Clear(Color.FromArgb(128, 128, 128));
+                for (int i = 0; i < 12; i++)
+                {
+                    // A 359-pixel box: cells of 71, inset 21.3, patches of 21.
+                    float x = 21.3f + 71 * Patches[i, 0], y = 21.3f + 71 * Patches[i, 1];
+                    using (Brush brush = new SolidBrush(Color.FromArgb(level(i), level(i), level(i))))
+                    {
+                        g.FillRectangle(brush, x - 5, y - 5, 31, 31);
+                    }
+                }
+                string path = Path.Combine(folder, name);
+                chart.Save(path, ImageFormat.Png);
+                return path;
+            }
+        }
+
+        private static int Source(int i)
+        {
+            return 20 * (i + 1);
+        }
+
+        private static int Target(int i)
+        {
+            return (int)Math.Round(255 * Math.Pow(Source(i) / 255.0, 1 / 2.2));
+        }
+
+        private static void Mouse(Control control, string method, int x, int y)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        private static Form OpenBoth(Board board, out PictureBox source, out PictureBox target)
+        {
+            Form form = IQTool.Program.CreateForm("FormGammaFitting", new IQComm(board.Folder, CONNECT_MODE.ETHERNET, ChipID.I5), ChipID.I5);
+            form.Show();
+            Ui.OnFileDialog(MakeChart(board.Folder, "source.png", Source));
+            Board.Find<Button>(form, "btnOpenSource").PerformClick();
+            Ui.OnFileDialog(MakeChart(board.Folder, "target.png", Target));
+            Board.Find<Button>(form, "btnOpenTarget").PerformClick();
+            source = Board.Find<PictureBox>(form, "picSource");
+            target = Board.Find<PictureBox>(form, "picTarget");
+            foreach (PictureBox picture in new[] { source, target })
+            {
+                Mouse(picture, "OnMouseDown", 0, 0);
+                Mouse(picture, "OnMouseMove", 359, 359);
+                // Released outside the picture: the corner stays where the drag left it.
+                Mouse(picture, "OnMouseUp", 500, 400);
+            }
+            return form;
+        }
+
+        private static int[] Match(Form form, string curve)
+        {
+            Board.Find<ComboBox>(form, "comboBoxChooseCurve").Text = curve;
+            Board.Find<Button>(form, "btnMatchGamma").PerformClick();
+            return (int[])form.GetType().GetField("m_pFitGamma", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        [Fact]
+        public void PatchMatchFollowsTheTargetsGammaAndSaves()
+        {
+            using (Board board = new Board())
+            {
+                PictureBox source, target;
+                using (Form form = OpenBoth(board, out source, out target))
+                {
+                    Assert.Equal(new Size(360, 360), source.Image.Size);
+                    Assert.Equal(1, Board.Find<System.Windows.Forms.DataVisualization.Charting.Chart>(form, "chartSourceHist").Series[0].Points.Count(p => p.YValues[0] > 0 && p.XValue == 120));
+                    int[] table = Match(form, "Spline");
+                    foreach (int x in new[] { 40, 100, 160, 220 })
+                    {
+                        Assert.InRange(table[x], 4 * 255 * Math.Pow(x / 255.0, 1 / 2.2) - 12, 4 * 255 * Math.Pow(x / 255.0, 1 / 2.2) + 12);
+                    }
+                    string saved = Path.Combine(board.Folder, "gamma.csv");
+                    Ui.OnFileDialog(saved);
+                    Board.Find<Button>(form, "btnSaveMatchGamma").PerformClick();
+                    string[] lines = File.ReadAllLines(saved);
+                    Assert.Equal(table[100].ToString("F2"), lines[100]);
+                    Assert.Equal(table[255].ToString("F2"), lines[255]);
+                    Assert.Equal("Save File:" + saved + " Success!!", Ui.Messages.Last());
+                }
+            }
+        }
+
+        [Fact]
+        public void ExponentialAndCdfMatching()
+        {
+            using (Board board = new Board())
+            {
+                PictureBox source, target;
+                using (Form form = OpenBoth(board, out source, out target))
+                {
+                    int[] table = Match(form, "Exponential");
+                    Assert.InRange(table[100], 4 * 255 * Math.Pow(100 / 255.0, 1 / 2.2) - 8, 4 * 255 * Math.Pow(100 / 255.0, 1 / 2.2) + 8);
+
+                    Board.Find<RadioButton>(form, "radio_useCDF").Checked = true;
+                    Match(form, "Spline");
+                    string[] matched = Board.Find<TextBox>(form, "txbMatchGamma").Lines;
+                    // The source's patch at 100 maps near the target's patch for it (levels are
+                    // matched in Y), and the table rises.
+                    int[] levels = matched.Take(256).Select(line => int.Parse(line.Substring(line.IndexOf(']') + 1))).ToArray();
+                    Assert.InRange(levels[100], Target(4) - 8, Target(4) + 8);
+                    Assert.True(Enumerable.Range(1, 255).All(i => levels[i] >= levels[i - 1]));
+                }
+            }
+        }
+
+        [Fact]
+        public void RawSettingIsKeptAndUsedByTheNextRawLoad()
+        {
+            using (Board board = new Board())
+            using (Form form = IQTool.Program.CreateForm("FormGammaFitting", null, ChipID.I5))
+            {
+                form.Show();
+                Ui.OnDialog<FormRawSetting>(dialog =>
+                {
+                    dialog.RawWidth = 40;
+                    dialog.RawHeight = 20;
+                    dialog.RawBitWidth = 12;
+                    dialog.RawOB = 0;
+                });
+                ToolStripMenuItem item = form.Controls.OfType<MenuStrip>().Single().Items.Cast<ToolStripMenuItem>().SelectMany(menu => menu.DropDownItems.OfType<ToolStripMenuItem>()).Single(menu => menu.Name == "rawSettingToolStripMenuItem");
+                item.PerformClick();
+                Assert.Equal(40, GammaFitting.Properties.Settings.Default.RawWidth);
+                Ui.OnFileDialog(RawImageTests.MakeRaw(40, 20, 1000, 2000, 3000) + ".raw");
+                File.Move(Ui.PendingFile.Substring(0, Ui.PendingFile.Length - 4), Ui.PendingFile);
+                Board.Find<Button>(form, "btnOpenSource").PerformClick();
+                Bitmap shown = (Bitmap)Board.Find<PictureBox>(form, "picSource").Image;
+                Assert.Equal(new Size(640, 320), shown.Size);
+                Assert.Equal(Color.FromArgb(62, 125, 187), shown.GetPixel(300, 150));
+            }
+        }
+
+        [Fact]
+        public void SplineAndExponentialFitsPassThroughTheirPoints()
+        {
+            float[] x = { 0, 50, 100, 150, 200, 255 };
+            float[] y = x.Select(v => (float)(255 * Math.Pow(v / 255.0, 0.5))).ToArray();
+            float[] xs, ys;
+            CubicSpline.FitGeometric(x, y, 256, out xs, out ys);
+            Assert.Equal(256, xs.Length);
+            Assert.Equal(0, xs[0], 3);
+            Assert.Equal(255, xs[255], 3);
+            Assert.Equal(255, ys[255], 3);
+            int near = Enumerable.Range(0, 256).OrderBy(i => Math.Abs(xs[i] - 150)).First();
+            Assert.InRange(ys[near], y[3] - 2, y[3] + 2);
+            // Both coordinates run in order along the curve.
+            Assert.True(Enumerable.Range(1, 255).All(i => xs[i] >= xs[i - 1] && ys[i] >= ys[i - 1]));
+
+            ExponentialFit.ExpFit(x, y, 300, out xs, out ys);
+            Assert.Equal(256, xs.Length);
+            Assert.Equal(255 * Math.Pow(128 / 255.0, 0.5), ys[128], 1);
+        }
+    }
+}
