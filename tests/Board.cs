@@ -74,6 +74,15 @@ namespace Tests
         public static readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
 
         /// <summary>
+        /// Mono's file dialog remembers the last folder and files of earlier runs, which the tests
+        /// have removed since; it starts afresh.
+        /// </summary>
+        static Ui()
+        {
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".mono", "mwf_config"));
+        }
+
+        /// <summary>
         /// Pumps messages until the condition holds (true) or 10 seconds pass (false).
         /// </summary>
         public static bool Until(Func<bool> condition)
