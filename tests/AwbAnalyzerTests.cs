@@ -101,9 +101,9 @@ namespace Tests
                 Axis x = chart.ChartAreas[0].AxisX, y = chart.ChartAreas[0].AxisY;
                 Func<Axis, double, int> pixel = (axis, value) => (int)Math.Round((value - axis.PixelPositionToValue(0)) * 100 / (axis.PixelPositionToValue(100) - axis.PixelPositionToValue(0)));
                 object oldX = Cell(form, "dgvCTAreaParam", 4, 2);
-                Mouse(chart, "OnMouseDown", pixel(x, point.X), pixel(y, point.Y));
-                Mouse(chart, "OnMouseMove", pixel(x, point.X + 6), pixel(y, point.Y));
-                Mouse(chart, "OnMouseUp", pixel(x, point.X + 6), pixel(y, point.Y));
+                Ui.Mouse(chart, "OnMouseDown", pixel(x, point.X), pixel(y, point.Y));
+                Ui.Mouse(chart, "OnMouseMove", pixel(x, point.X + 6), pixel(y, point.Y));
+                Ui.Mouse(chart, "OnMouseUp", pixel(x, point.X + 6), pixel(y, point.Y));
                 Assert.NotEqual(oldX, Cell(form, "dgvCTAreaParam", 4, 2));
                 int movedX = Convert.ToInt32(Cell(form, "dgvCTAreaParam", 4, 2));
 
@@ -112,10 +112,6 @@ namespace Tests
             }
         }
 
-        private static void Mouse(Control control, string method, int x, int y)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-        }
 
         [Fact]
         public void StartAndEndIndexChooseTheActiveAreas()

@@ -83,6 +83,22 @@ namespace Tests
         }
 
         /// <summary>
+        /// Raises a mouse event (OnMouseDown, OnMouseMove, OnMouseUp, OnMouseClick) on a control.
+        /// </summary>
+        public static void Mouse(Control control, string method, int x, int y)
+        {
+            typeof(Control).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        /// <summary>
+        /// Presses a key on a control, as its PreviewKeyDown handlers see it.
+        /// </summary>
+        public static void Press(Control control, Keys key)
+        {
+            typeof(Control).GetMethod("OnPreviewKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { new PreviewKeyDownEventArgs(key) });
+        }
+
+        /// <summary>
         /// Pumps messages until the condition holds (true) or 10 seconds pass (false).
         /// </summary>
         public static bool Until(Func<bool> condition)

@@ -116,12 +116,11 @@ namespace Tests
                 TreeView tree = Board.Find<TreeView>(form, "treePageItem");
                 tree.ExpandAll();
                 System.Drawing.Rectangle h265 = tree.Nodes[0].Nodes[1].Bounds;
-                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, h265.X + h265.Width / 2, h265.Y + h265.Height / 2, 0);
-                typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { click });
+                Ui.Mouse(tree, "OnMouseClick", h265.X + h265.Width / 2, h265.Y + h265.Height / 2);
                 Assert.Equal("H265CBR", combo.SelectedItem);
                 Assert.Equal("VENC_ATTR_H265_CBR", Text(form, "DataTitleLabel"));
                 // Blank tree space holds no node.
-                typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, tree.Height - 5, 0) });
+                Ui.Mouse(tree, "OnMouseClick", 5, tree.Height - 5);
 
                 Board.Find<Button>(form, "btnPageItemCollapse").PerformClick();
                 Assert.True(Board.Find<SplitContainer>(form, "splitContainerItem").Panel1Collapsed);

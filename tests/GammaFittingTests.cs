@@ -53,10 +53,6 @@ namespace Tests
             return (int)Math.Round(255 * Math.Pow(Source(i) / 255.0, 1 / 2.2));
         }
 
-        private static void Mouse(Control control, string method, int x, int y)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-        }
 
         private static Form OpenBoth(Board board, out PictureBox source, out PictureBox target)
         {
@@ -70,10 +66,10 @@ namespace Tests
             target = Board.Find<PictureBox>(form, "picTarget");
             foreach (PictureBox picture in new[] { source, target })
             {
-                Mouse(picture, "OnMouseDown", 0, 0);
-                Mouse(picture, "OnMouseMove", 359, 359);
+                Ui.Mouse(picture, "OnMouseDown", 0, 0);
+                Ui.Mouse(picture, "OnMouseMove", 359, 359);
                 // Released outside the picture: the corner stays where the drag left it.
-                Mouse(picture, "OnMouseUp", 500, 400);
+                Ui.Mouse(picture, "OnMouseUp", 500, 400);
             }
             return form;
         }

@@ -193,7 +193,7 @@ namespace Tests
                 Board.Find<TextBox>(lsc, "InputCenterY_TextBox").Text = "12";
                 foreach (string box in new[] { "InputCenterX_TextBox", "InputCenterY_TextBox" })
                 {
-                    typeof(Control).GetMethod("OnPreviewKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Board.Find<TextBox>(lsc, box), new object[] { new PreviewKeyDownEventArgs(Keys.Enter) });
+                    Ui.Press(Board.Find<TextBox>(lsc, box), Keys.Enter);
                 }
                 Board.Find<Button>(lsc, "GenTable").Enabled = true;
                 Board.Find<Button>(lsc, "GenTable").PerformClick();

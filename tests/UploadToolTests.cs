@@ -105,8 +105,7 @@ namespace Tests
         {
             TextBox box = Board.Find<TextBox>(form, "FilePathTextBox");
             box.Text = values;
-            typeof(Control).GetMethod("OnPreviewKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(box, new object[] { new PreviewKeyDownEventArgs(Keys.Return) });
+            Ui.Press(box, Keys.Return);
             Board.Find<Button>(form, "RunUploadFileButton").PerformClick();
         }
 

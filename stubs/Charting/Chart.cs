@@ -149,18 +149,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
             get { return this.First(item => m_Name(item) == name); }
         }
 
-        public int IndexOf(string name)
-        {
-            for (int i = 0; i < Count; i++)
-            {
-                if (m_Name(this[i]) == name)
-                {
-                    return i;
-                }
-            }
-            return -1;
-        }
-
         internal event EventHandler Changed;
 
         protected override void InsertItem(int index, T item)
