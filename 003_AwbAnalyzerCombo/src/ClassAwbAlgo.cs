@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using static AwbAnalyzer.FormAwbAnalyzer;
 
 namespace AwbAnalyzerCombo
 {
@@ -353,9 +354,7 @@ namespace AwbAnalyzerCombo
 
         /// <summary>
         /// Moves the far edge of a single region: the right edge for regions below 5, the bottom
-        /// for regions 5 to 8, and both for region 9. Unlike the control-point setter this does not
-        /// call UpdateCTCurve, so the colour-temperature curve keeps its previous values until the
-        /// curve is rebuilt.
+        /// for regions 5 to 8, and both for region 9, then rebuilds the colour-temperature curve.
         /// </summary>
         public string SetLightAreaCaliRectByCtrlRange(int idx, double nXval, double nYval)
         {
@@ -377,6 +376,7 @@ namespace AwbAnalyzerCombo
                 }
             }
             this.LightAreaRectToLightArea(ref this.m_pLightAreaCaliRect, ref this.m_pLightArea);
+            this.UpdateCTCurve(this.m_pLightArea, ref this.m_CTCurve);
             return result;
         }
 
@@ -938,8 +938,7 @@ namespace AwbAnalyzerCombo
 
         /// <summary>
         /// Gains from the mean over all blocks that passed the range check, whatever their region.
-        /// The divisors are clamped to at least 1. Casting to uint and multiplying by 1024 can
-        /// overflow when the sums are large.
+        /// The divisors are clamped to at least 1.
         /// </summary>
         private void pAWB_GetLightGain_GrayWorld(ref int lightRgain, ref int lightBgain)
         {
@@ -961,14 +960,13 @@ namespace AwbAnalyzerCombo
             {
                 sumB = 1U;
             }
-            lightRgain = (int)(1024U * sumG / sumR);
-            lightBgain = (int)(1024U * sumG / sumB);
+            lightRgain = (int)(1024UL * sumG / sumR);
+            lightBgain = (int)(1024UL * sumG / sumB);
         }
 
         /// <summary>
         /// Gains from the pooled totals of regions CTStart to CTEnd inclusive. Both indexes must be
-        /// within 0 to AWB_CT_NUM - 1. 1024U * sumG is unsigned and wraps once sumG exceeds about
-        /// 4.19 million.
+        /// within 0 to AWB_CT_NUM - 1.
         /// </summary>
         private void pAWB_GetLightGain_Balance(ref int lightRgain, ref int lightBgain)
         {
@@ -998,8 +996,8 @@ namespace AwbAnalyzerCombo
             {
                 sumB = 1U;
             }
-            lightRgain = (int)(1024U * sumG / sumR);
-            lightBgain = (int)(1024U * sumG / sumB);
+            lightRgain = (int)(1024UL * sumG / sumR);
+            lightBgain = (int)(1024UL * sumG / sumB);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
+using RAW_PATTERN = RAWAnalyzer.RAW_PATTERN;
 
 namespace AwbAnalyzerCombo
 {
@@ -49,13 +50,13 @@ namespace AwbAnalyzerCombo
         {
             long tmp;
             int i, j;
-            long Max;  // 2 ^ DataBits - 1
+            long Max;  // 2 ^ m_PipelineBits - 1
             BAYER_COLOR curColor;
             long R = m_ParamOB.R;
             long GR = m_ParamOB.GR;
             long GB = m_ParamOB.GB;
             long B = m_ParamOB.B;
-            Max = Convert.ToInt64(Math.Pow(2, Convert.ToInt16(m_RawType.DataBits)) - 1);
+            Max = Convert.ToInt64(Math.Pow(2, Convert.ToInt16(m_PipelineBits)) - 1);
 
             // This is reallocated on every call, even when no Bayer data is loaded. In that case
             // it stays all zero.
@@ -112,10 +113,10 @@ namespace AwbAnalyzerCombo
         {
             int tmp;
             int i, j;
-            int Max;  // 2 ^ DataBits - 1
+            int Max;  // 2 ^ m_PipelineBits - 1
             BAYER_COLOR curColor;
 
-            Max = Convert.ToInt32(Math.Pow(2, Convert.ToInt16(m_RawType.DataBits))) - 1;
+            Max = Convert.ToInt32(Math.Pow(2, Convert.ToInt16(m_PipelineBits))) - 1;
 
             if (m_BayerArray != null)
             {
@@ -370,10 +371,11 @@ namespace AwbAnalyzerCombo
                                     nYIndex = j + myid2;
                                 }
                                 int nCaculIndex = nYIndex * m_RawType.Width + nXIndex;
-                                // Window samples are shifted right by 2 before filtering. With
-                                // 12-bit input that gives a 10-bit range, which is where the 1023
-                                // clamps below come from. For example, 4095 >> 2 is 1023.
-                                pix5x5[myid1 + 2, myid2 + 2] = m_BayerArray[nCaculIndex] >> 2;
+                                // Window samples are shifted down to a 10-bit range before
+                                // filtering, which is where the 1023 clamps below come from; the
+                                // results are stored shifted up by 2, as the 12 bits that
+                                // RGBArrayToBitmap reads.
+                                pix5x5[myid1 + 2, myid2 + 2] = m_BayerArray[nCaculIndex] >> (m_PipelineBits - 10);
                             }
                         }
                         curColor = GetBayerPixelColor(i, j);
@@ -393,18 +395,18 @@ namespace AwbAnalyzerCombo
                             int pixBou1 = Math.Max(Math.Min(pix5x5[2, 2] - (deltaGAvgA), 1023), 0);
                             int pixBou2 = Math.Max(Math.Min(pix5x5[2, 2] - (deltaGAvgB), 1023), 0);
 
-                            m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pix5x5[2, 2]);
+                            m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pix5x5[2, 2] << 2);
                             // On a GR row, the horizontal neighbours are R in BAYER_RG, but
                             // pixBou1 is still written to the blue channel.
                             if (curColor == BAYER_COLOR.BAYER_COLOR_GR)
                             {
-                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixBou1);
-                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixBou2);
+                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixBou1 << 2);
+                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixBou2 << 2);
                             }
                             else
                             {
-                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixBou2);
-                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixBou1);
+                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixBou2 << 2);
+                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixBou1 << 2);
                             }
                         }
                         else
@@ -420,7 +422,7 @@ namespace AwbAnalyzerCombo
                             int pixEdge = EdgeAdapt(pix5x5, deltaH1, deltaH2, deltaV1, deltaV2, i, j) + pix5x5[2, 2];
 
                             pixEdge = Math.Max(Math.Min(pixEdge, 1023), 0);
-                            m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pixEdge);
+                            m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pixEdge << 2);
 
                             // The diagonal neighbours of an R/B site are the opposite colour.
                             // Their average colour difference relative to green gives the missing
@@ -434,13 +436,13 @@ namespace AwbAnalyzerCombo
 
                             if (curColor == BAYER_COLOR.BAYER_COLOR_R)
                             {
-                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pix5x5[2, 2]);
-                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixBou);
+                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pix5x5[2, 2] << 2);
+                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixBou << 2);
                             }
                             else
                             {
-                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixBou);
-                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pix5x5[2, 2]);
+                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixBou << 2);
+                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pix5x5[2, 2] << 2);
                             }
                         }
                     }
@@ -490,18 +492,16 @@ namespace AwbAnalyzerCombo
 
                             if (curColor == BAYER_COLOR.BAYER_COLOR_R)
                             {
-                                // The shift reduces DataBits to 12 bits. A DataBits value below 12
-                                // would give a negative shift count, which C# masks rather than
-                                // turning into a left shift.
-                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixH >> (m_RawType.DataBits - 12));
-                                m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pixV >> (m_RawType.DataBits - 12));
-                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixD >> (m_RawType.DataBits - 12));
+                                // The shift reduces the pipeline bits to 12 bits.
+                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixH >> (m_PipelineBits - 12));
+                                m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pixV >> (m_PipelineBits - 12));
+                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixD >> (m_PipelineBits - 12));
                             }
                             else
                             {
-                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixD >> (m_RawType.DataBits - 12));
-                                m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pixV >> (m_RawType.DataBits - 12));
-                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixH >> (m_RawType.DataBits - 12));
+                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixD >> (m_PipelineBits - 12));
+                                m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pixV >> (m_PipelineBits - 12));
+                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixH >> (m_PipelineBits - 12));
                             }
                         }
                         else
@@ -527,15 +527,15 @@ namespace AwbAnalyzerCombo
 
                             if (curColor == BAYER_COLOR.BAYER_COLOR_GR)
                             {
-                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixH >> (m_RawType.DataBits - 12));
-                                m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pixV >> (m_RawType.DataBits - 12));
-                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixD >> (m_RawType.DataBits - 12));
+                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixH >> (m_PipelineBits - 12));
+                                m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pixV >> (m_PipelineBits - 12));
+                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixD >> (m_PipelineBits - 12));
                             }
                             else
                             {
-                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixD >> (m_RawType.DataBits - 12));
-                                m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pixV >> (m_RawType.DataBits - 12));
-                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixH >> (m_RawType.DataBits - 12));
+                                m_RGBArray[nselIndex, 0] = Convert.ToUInt16(pixD >> (m_PipelineBits - 12));
+                                m_RGBArray[nselIndex, 1] = Convert.ToUInt16(pixV >> (m_PipelineBits - 12));
+                                m_RGBArray[nselIndex, 2] = Convert.ToUInt16(pixH >> (m_PipelineBits - 12));
                             }
                         }
                     }
@@ -547,7 +547,7 @@ namespace AwbAnalyzerCombo
         {
             int i = 0, idw = 0, nSize;
             double redata = 0;
-            int m_AdjMax = Convert.ToInt32(Math.Pow(2, Convert.ToInt16(m_RawType.DataBits))) - 1;
+            int m_AdjMax = Convert.ToInt32(Math.Pow(2, Convert.ToInt16(m_PipelineBits))) - 1;
 
             m_BayerArrayOri = new ushort[m_RawType.Width * m_RawType.Height];
             m_BayerArray = new ushort[m_RawType.Width * m_RawType.Height];
@@ -561,8 +561,8 @@ namespace AwbAnalyzerCombo
                         redata = vbr.ReadUInt16();
 
                         // The sample is rescaled from DataBits to m_PipelineBits and then clamped
-                        // to the DataBits maximum. When both are 16, the factor is 1. The file is
-                        // read as little-endian 16-bit words, two bytes per pixel.
+                        // to the m_PipelineBits maximum. When both are 16, the factor is 1. The file
+                        // is read as little-endian 16-bit words, two bytes per pixel.
                         redata = Math.Min(redata * (Convert.ToDouble(Math.Pow(2, Convert.ToInt16(m_PipelineBits)) - 1)) / (Convert.ToDouble(Math.Pow(2, Convert.ToInt16(m_RawType.DataBits))) - 1D), m_AdjMax);
 
                         m_BayerArrayOri[idw] = Convert.ToUInt16(redata);

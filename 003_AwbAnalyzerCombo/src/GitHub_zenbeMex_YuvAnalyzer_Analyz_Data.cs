@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
+using RAW_PATTERN = RAWAnalyzer.RAW_PATTERN;
 
 namespace AwbAnalyzerCombo {
     /// <summary>
