@@ -1,6 +1,9 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 
 namespace Examples
 {
@@ -18,8 +21,11 @@ namespace Examples
                     return Raw(args);
                 case "awb":
                     return Awb(args);
+                case "ccm":
+                    return Ccm(args);
                 default:
                     Console.Error.WriteLine("usage: Examples.exe raw|awb <file.raw> <width> <height> <bits> <pattern> <out.bmp>");
+                    Console.Error.WriteLine("       Examples.exe ccm <source.png> <target.png>");
                     return 2;
             }
         }
@@ -81,6 +87,52 @@ namespace Examples
             raw.GetBmpRGBArray().Save(args[6], ImageFormat.Bmp);
             Console.WriteLine("saved " + args[6]);
             return 0;
+        }
+
+        /// <summary>
+        /// 004: the user marks the 24-patch chart on both pictures; the colour matrix that takes
+        /// the source's colour patches to the target's Lab is fitted, printed with its errors, and
+        /// the corrected source saved beside it.
+        /// </summary>
+        private static int Ccm(string[] args)
+        {
+            Bitmap picture = new Bitmap(args[1]);
+            IspUtility.RGBColor[] source = MarkChart(picture, out IspUtility.LabColor[] unused);
+            IspUtility.RGBColor[] target = MarkChart(new Bitmap(args[2]), out IspUtility.LabColor[] targetLab);
+            if (source == null || target == null)
+            {
+                Console.Error.WriteLine("no chart marked");
+                return 1;
+            }
+            int[] gammaR = Enumerable.Range(0, 256).ToArray(), gammaG = gammaR, gammaB = gammaR;
+            double[] matrix = { 1, 0, 0, 0, 1, 0, 0, 0, 1 };
+            IspUtility.CcmUtility ccm = new IspUtility.CcmUtility(0, 0, 0, matrix, source.Take(18).ToArray(), targetLab.Take(18).ToArray(), Enumerable.Repeat(100, 18).ToArray(), ref gammaR, ref gammaG, ref gammaB);
+            ccm.FindCRS2Minimum();
+            for (int row = 0; row < 3; row++)
+            {
+                Console.WriteLine(string.Join(" ", matrix.Skip(row * 3).Take(3).Select(value => value.ToString("F4"))));
+            }
+            Console.WriteLine("Lab error avg: " + ccm.m_LabErrorAvg.ToString("F3") + "  max: " + ccm.m_LabErrorMax.ToString("F3"));
+            Bitmap preview = new Bitmap(picture.Width, picture.Height);
+            ccm.GetColor(matrix, new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 }, 100, new double[9], picture, preview);
+            string path = Path.ChangeExtension(args[1], ".ccm.png");
+            preview.Save(path, ImageFormat.Png);
+            Console.WriteLine("saved " + path);
+            return 0;
+        }
+
+        private static IspUtility.RGBColor[] MarkChart(Bitmap picture, out IspUtility.LabColor[] lab)
+        {
+            IspUtility.RGBColor[] rgb = null;
+            lab = null;
+            using (CCMAnalyzer.FormLoadImage form = new CCMAnalyzer.FormLoadImage(picture, 24))
+            {
+                if (form.ShowDialog() == DialogResult.OK)
+                {
+                    form.GetColorMatrixInfo(out rgb, out lab);
+                }
+            }
+            return rgb;
         }
     }
 }

@@ -567,7 +567,6 @@ namespace IspUtility
         {
             double r_out, g_out, b_out;
             double r_out_tmp, g_out_tmp, b_out_tmp;
-            double r_out_tmp1, g_out_tmp1, b_out_tmp1;
             double r_outGamm, g_outGamm, b_outGamm;
 
             for (int y = 0; y < source.Height; y++)
@@ -598,20 +597,6 @@ namespace IspUtility
                     // gives a 60° shift.
                     uiHue = uiHue * 15.0 / 16.0;
 
-                    // This second pass applies pVariables and gamma again to values that have
-                    // already been through them once.
-                    r_out_tmp1 = pVariables[0] * r_out + pVariables[1] * g_out + pVariables[2] * b_out;
-                    g_out_tmp1 = pVariables[3] * r_out + pVariables[4] * g_out + pVariables[5] * b_out;
-                    b_out_tmp1 = pVariables[6] * r_out + pVariables[7] * g_out + pVariables[8] * b_out;
-
-                    r_outGamm = RgbApplyGamma(r_out_tmp1, m_pGammaR);
-                    g_outGamm = RgbApplyGamma(g_out_tmp1, m_pGammaG);
-                    b_outGamm = RgbApplyGamma(b_out_tmp1, m_pGammaB);
-
-                    r_out = r_outGamm * 255.0 / m_pGammaR.Max();
-                    g_out = g_outGamm * 255.0 / m_pGammaG.Max();
-                    b_out = b_outGamm * 255.0 / m_pGammaB.Max();
-
                     double r_out_tmp2 = 0, g_out_tmp2 = 0, b_out_tmp2 = 0;
                     double cmax;
                     double cmin;
@@ -619,12 +604,10 @@ namespace IspUtility
                     double saturation=0;
                     double value;
 
-                    // The HSV step starts from the unprocessed source pixel (ri, gi, bi). The CCM
-                    // and gamma results computed above are replaced here and do not reach the
-                    // output.
-                    r_out = (ri) / 255.0;
-                    g_out = (gi) / 255.0;
-                    b_out = (bi) / 255.0;
+                    // The HSV step starts from the CCM and gamma results, scaled to 0..1.
+                    r_out = (r_out) / 255.0;
+                    g_out = (g_out) / 255.0;
+                    b_out = (b_out) / 255.0;
 
                     // convert the RGB to CMAX, CMIN {0..1}; from RGB to HSV convert
                     cmax = Math.Max(r_out, Math.Max(g_out, b_out));
@@ -740,7 +723,6 @@ namespace IspUtility
 
             double r_out, g_out, b_out;
             double r_out_tmp, g_out_tmp, b_out_tmp;
-            double r_out_tmp1, g_out_tmp1, b_out_tmp1;
             double r_outGamm, g_outGamm, b_outGamm;
 
             for (int y = 0; y < source.Height; y++)
@@ -768,20 +750,6 @@ namespace IspUtility
                     double iSaturation = 0;
 
                     uiHue = uiHue * 15.0 / 16.0;
-
-                    // Sat_Matrix4 already contains pVariables. This applies pVariables and the
-                    // gamma tables a second time to the processed, 0..255 values.
-                    r_out_tmp1 = pVariables[0] * r_out + pVariables[1] * g_out + pVariables[2] * b_out;
-                    g_out_tmp1 = pVariables[3] * r_out + pVariables[4] * g_out + pVariables[5] * b_out;
-                    b_out_tmp1 = pVariables[6] * r_out + pVariables[7] * g_out + pVariables[8] * b_out;
-
-                    r_outGamm = RgbApplyGamma(r_out_tmp1, m_pGammaR);
-                    g_outGamm = RgbApplyGamma(g_out_tmp1, m_pGammaG);
-                    b_outGamm = RgbApplyGamma(b_out_tmp1, m_pGammaB);
-
-                    r_out = r_outGamm * 255.0 / m_pGammaR.Max();
-                    g_out = g_outGamm * 255.0 / m_pGammaG.Max();
-                    b_out = b_outGamm * 255.0 / m_pGammaB.Max();
 
 
                     double r_out_tmp2 = 0, g_out_tmp2 = 0, b_out_tmp2 = 0;
