@@ -140,6 +140,16 @@ namespace Tests
                         Assert.Equal(Patches[i], new[] { rgb[i].R, rgb[i].G, rgb[i].B }.Select(v => (int)v));
                     }
                     Assert.InRange(lab[18].L, 95.5, 96.5);
+                    // Block Size 50 halves each block about its centre.
+                    HScrollBar blockSize = Board.Find<HScrollBar>(form, "hsbBlockSize");
+                    blockSize.Value = 50;
+                    typeof(ScrollBar).GetMethod("OnScroll", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(blockSize, new object[] { new ScrollEventArgs(ScrollEventType.EndScroll, 50) });
+                    form.GetSelectROI(out Rectangle[] halves);
+                    for (int i = 0; i < 24; i++)
+                    {
+                        Assert.InRange(halves[i].Width * 2, rectangles[i].Width - 4, rectangles[i].Width + 4);
+                        Assert.InRange(halves[i].X + halves[i].Width / 2, rectangles[i].X + rectangles[i].Width / 2 - 3, rectangles[i].X + rectangles[i].Width / 2 + 3);
+                    }
                 }
             }
         }
