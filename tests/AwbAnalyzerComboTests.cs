@@ -35,32 +35,43 @@ namespace Tests
             return algo;
         }
 
-        private static string Awb(string raw, string bitmap)
+        /// <summary>
+        /// Runs the examples program and gives the lines it printed.
+        /// </summary>
+        internal static string[] RunExample(params string[] args)
         {
             StringWriter output = new StringWriter();
             TextWriter console = Console.Out;
             Console.SetOut(output);
             try
             {
-                Assert.Equal(0, Examples.Program.Main(new[] { "awb", raw, "256", "180", "12", "BAYER_RG", bitmap }));
+                Assert.Equal(0, Examples.Program.Main(args));
             }
             finally
             {
                 Console.SetOut(console);
             }
-            return output.ToString();
+            return output.ToString().Split('\n');
+        }
+
+        private static string[] Awb(string raw)
+        {
+            return RunExample("awb", raw, "256", "180", "12", "BAYER_RG", raw + ".bmp");
+        }
+
+        private static int[] Gains(string line)
+        {
+            return line.Split(new[] { ' ', ':' }, StringSplitOptions.RemoveEmptyEntries).Where(s => char.IsDigit(s[0])).Select(int.Parse).ToArray();
         }
 
         [Fact]
         public void ExampleBalancesReddishAndBluishGreyToGrey()
         {
             string reddish = RawImageTests.MakeRaw(256, 180, 1500, 2000, 700), bluish = RawImageTests.MakeRaw(256, 180, 900, 2000, 1600);
-            string[] warm = Awb(reddish, reddish + ".bmp").Split('\n'), cold = Awb(bluish, bluish + ".bmp").Split('\n');
-            int[] warmGains = warm[0].Split(new[] { ' ', ':' }, StringSplitOptions.RemoveEmptyEntries).Where(s => char.IsDigit(s[0])).Select(int.Parse).ToArray();
-            int[] coldGains = cold[0].Split(new[] { ' ', ':' }, StringSplitOptions.RemoveEmptyEntries).Where(s => char.IsDigit(s[0])).Select(int.Parse).ToArray();
+            string[] warm = Awb(reddish), cold = Awb(bluish);
             // G / R and G / B scaled by 1024, at 8-bit statistics.
-            Assert.Equal(new[] { 1374, 2954 }, warmGains);
-            Assert.Equal(new[] { 2274, 1278 }, coldGains);
+            Assert.Equal(new[] { 1374, 2954 }, Gains(warm[0]));
+            Assert.Equal(new[] { 2274, 1278 }, Gains(cold[0]));
             Assert.InRange(int.Parse(warm[1].Substring(4)), 2300, 4000);
             Assert.InRange(int.Parse(cold[1].Substring(4)), 6500, 15000);
             foreach (string path in new[] { reddish, bluish })

@@ -80,18 +80,7 @@ namespace Tests
             Chart(0.1).Save(source, ImageFormat.Png);
             Chart(0).Save(target, ImageFormat.Png);
             Ui.OnDialog<FormLoadImage>(form => Drag(form, false));
-            StringWriter output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                Assert.Equal(0, Examples.Program.Main(new[] { "ccm", source, target }));
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            string[] lines = output.ToString().Split('\n');
+            string[] lines = AwbAnalyzerComboTests.RunExample("ccm", source, target);
             double[] matrix = lines.Take(3).SelectMany(line => line.Split(' ')).Select(double.Parse).ToArray();
             // The mixing is 0.7 I + 0.1 (all ones); its inverse is 1 / 0.7 on the diagonal less
             // 0.1 / 0.7 everywhere.
