@@ -6,6 +6,7 @@ using Xunit;
 
 // Windows Forms under Mono runs one form at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: Tests.DialogsAnswered]
 
 namespace Tests
 {
@@ -190,8 +191,38 @@ namespace Tests
             }
         }
 
+        private static readonly System.Collections.Generic.Dictionary<Form, DateTime> s_Shown = new System.Collections.Generic.Dictionary<Form, DateTime>();
+
+        /// <summary>
+        /// The dialog that was closed because nothing answered it, if any.
+        /// </summary>
+        public static string Unanswered;
+
         private static void CloseMessageBoxes()
         {
+            // A dialog that stays open 20 seconds is cancelled, so that its test fails instead
+            // of hanging the run.
+            lock (s_Shown)
+            {
+                Form[] shown = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToArray();
+                foreach (Form gone in s_Shown.Keys.Except(shown).ToArray())
+                {
+                    s_Shown.Remove(gone);
+                }
+                foreach (Form dialog in shown)
+                {
+                    if (!s_Shown.ContainsKey(dialog))
+                    {
+                        s_Shown[dialog] = DateTime.Now;
+                    }
+                    else if (DateTime.Now - s_Shown[dialog] > TimeSpan.FromSeconds(20))
+                    {
+                        s_Shown.Remove(dialog);
+                        Unanswered = "The dialog \"" + dialog.Text + "\" (" + dialog.GetType().Name + ") was not answered within 20 s.";
+                        dialog.BeginInvoke((Action)(() => dialog.DialogResult = DialogResult.Cancel));
+                    }
+                }
+            }
             foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm" && f.Visible && f.Modal && f.Tag == null).ToArray())
             {
                 lock (s_Files)
@@ -211,13 +242,32 @@ namespace Tests
                     {
                         return;
                     }
-                    string path;
-                    lock (s_Files)
+                    // Mono's file dialog draws its pictures' thumbnails on a thread that holds a
+                    // lock while it waits for this thread, and Open waits for that lock: the
+                    // dialog is answered while the lock is free, else at the next try.
+                    object thumbnails = All(dialog).OfType<ListView>().Select(view => view.GetType().GetField("thumbCreator", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(view)).FirstOrDefault(creator => creator != null);
+                    object busy = thumbnails?.GetType().GetField("lockobject", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(thumbnails);
+                    if (busy != null && !System.Threading.Monitor.TryEnter(busy))
                     {
-                        path = s_Files.Dequeue();
+                        return;
                     }
-                    All(dialog).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown && box.GetType() == typeof(ComboBox)).Text = path;
-                    All(dialog).OfType<Button>().First(button => button.Text.Replace("&", "") == "Open" || button.Text.Replace("&", "") == "Save").PerformClick();
+                    try
+                    {
+                        string path;
+                        lock (s_Files)
+                        {
+                            path = s_Files.Dequeue();
+                        }
+                        All(dialog).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown && box.GetType() == typeof(ComboBox)).Text = path;
+                        All(dialog).OfType<Button>().First(button => button.Text.Replace("&", "") == "Open" || button.Text.Replace("&", "") == "Save").PerformClick();
+                    }
+                    finally
+                    {
+                        if (busy != null)
+                        {
+                            System.Threading.Monitor.Exit(busy);
+                        }
+                    }
                 }));
             }
             foreach (Form dialog in Application.OpenForms.Cast<Form>().ToArray())
@@ -225,7 +275,7 @@ namespace Tests
                 Action<Form> fill;
                 lock (s_Dialogs)
                 {
-                    if (!s_Dialogs.TryGetValue(dialog.GetType(), out fill) || !dialog.IsHandleCreated || !dialog.Visible || dialog.Tag != null)
+                    if (!s_Dialogs.TryGetValue(dialog.GetType(), out fill) || !dialog.IsHandleCreated || !dialog.Visible || !dialog.Modal || dialog.Tag != null)
                     {
                         continue;
                     }
@@ -249,6 +299,28 @@ namespace Tests
                     }
                     box.BeginInvoke((Action)(() => box.DialogResult = DialogResult.OK));
                 }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Starts answering the message boxes before each test, and fails a test whose dialog was
+    /// left unanswered.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Assembly)]
+    internal sealed class DialogsAnsweredAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+    {
+        public override void Before(System.Reflection.MethodInfo methodUnderTest)
+        {
+            Ui.AnswerMessageBoxes();
+            Ui.Unanswered = null;
+        }
+
+        public override void After(System.Reflection.MethodInfo methodUnderTest)
+        {
+            if (Ui.Unanswered != null)
+            {
+                throw new TimeoutException(Ui.Unanswered);
             }
         }
     }
