@@ -56,6 +56,9 @@ namespace Tests
             using (Board board = CbrBoard())
             using (Form form = Open(board))
             {
+                // Once shown, the pages' container and the page tree fill the form.
+                Control pages = Board.Find<Control>(form, "RightContentPanel"), tree = Board.Find<TreeView>(form, "treePageItem");
+                Assert.True(Ui.Until(() => pages.Width > 500 && pages.Height > 300 && tree.Height > 300), pages.Size + " " + tree.Size);
                 Board.Find<Button>(form, "ReadButton").PerformClick();
                 Assert.Equal(8000000, Value(form, "BitRate"));
                 Assert.Equal(60, Value(form, "Gop"));

@@ -350,6 +350,7 @@ namespace ElvaRo
             this.Name = "FormElvaRo";
             this.Text = "ElvaRo";
             this.SizeChanged += new System.EventHandler(this.FormPrilaVoSample_SizeChanged);
+            this.Shown += new System.EventHandler(this.FormPrilaVoSample_SizeChanged);
             this.splitContainerItem.Panel1.ResumeLayout(false);
             this.splitContainerItem.Panel1.PerformLayout();
             this.splitContainerItem.Panel2.ResumeLayout(false);
