@@ -105,17 +105,30 @@ namespace Tests
         public static bool Until(Func<bool> condition)
         {
             DateTime end = DateTime.Now.AddSeconds(10);
-            while (DateTime.Now < end)
+            // A form whose layout keeps changing keeps DoEvents from returning: past the bound,
+            // the open forms are closed and the test fails naming them.
+            using (new System.Threading.Timer(state =>
             {
-                Application.DoEvents();
-                CloseMessageBoxes();
-                if (condition())
+                Form[] forms = Application.OpenForms.Cast<Form>().ToArray();
+                Unanswered = "The forms " + string.Join(", ", forms.Select(form => form.GetType().Name)) + " did not answer within 15 s.";
+                foreach (Form form in forms)
                 {
-                    return true;
+                    form.BeginInvoke((Action)form.Dispose);
                 }
-                System.Threading.Thread.Sleep(20);
+            }, null, 15000, System.Threading.Timeout.Infinite))
+            {
+                while (DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    CloseMessageBoxes();
+                    if (condition())
+                    {
+                        return true;
+                    }
+                    System.Threading.Thread.Sleep(20);
+                }
+                return false;
             }
-            return false;
         }
 
         /// <summary>

@@ -29,12 +29,15 @@ namespace Tests
             return path;
         }
 
-        private static Board MakeBoard(int alscTable)
+        /// <summary>
+        /// A zero-filled board of the README's sizes, GetALSC with delta LUTs for that grid.
+        /// </summary>
+        private static Board MakeBoard(int gridX, int gridY)
         {
             Board board = new Board();
             board.Write("GetOBC", new byte[144]);
             board.Write("GetLSC", new byte[588]);
-            board.Write("GetALSC", new byte[4 + 18 * alscTable + 2]);
+            board.Write("GetALSC", new byte[4 + 16 + 2 * (Math.Max(gridX, gridY) - 1) + 18 * gridX * gridY + 2]);
             return board;
         }
 
@@ -84,7 +87,7 @@ namespace Tests
         [Fact]
         public void RawPreviewShowsTheFrameAtItsLevels()
         {
-            using (Board board = MakeBoard(459))
+            using (Board board = MakeBoard(27, 17))
             {
                 Form main;
                 FormJaldeBexCalibrationOBC obc = Open<FormJaldeBexCalibrationOBC>(board, ChipID.I5, out main);
@@ -100,7 +103,7 @@ namespace Tests
         [Fact]
         public void ObcMeasuresTheBlackLevelsAndAppliesThem()
         {
-            using (Board board = MakeBoard(459))
+            using (Board board = MakeBoard(27, 17))
             {
                 Form main;
                 FormJaldeBexCalibrationOBC obc = Open<FormJaldeBexCalibrationOBC>(board, ChipID.I5, out main);
@@ -129,7 +132,7 @@ namespace Tests
         [Fact]
         public void ObcDumpsAndSendsCalibrationDataFiles()
         {
-            using (Board board = MakeBoard(459))
+            using (Board board = MakeBoard(27, 17))
             {
                 Form main;
                 FormJaldeBexCalibrationOBC obc = Open<FormJaldeBexCalibrationOBC>(board, ChipID.I5, out main);
@@ -155,7 +158,7 @@ namespace Tests
         [Fact]
         public void ObcErrorPaths()
         {
-            using (Board board = MakeBoard(459))
+            using (Board board = MakeBoard(27, 17))
             {
                 Form main;
                 FormJaldeBexCalibrationOBC obc = Open<FormJaldeBexCalibrationOBC>(board, ChipID.I5, out main);
@@ -183,7 +186,7 @@ namespace Tests
         [Fact]
         public void LscGainsRiseFromTheCentreAndReachTheBoard()
         {
-            using (Board board = MakeBoard(459))
+            using (Board board = MakeBoard(27, 17))
             {
                 Form main;
                 FormJaldeBexCalibrationLSC lsc = Open<FormJaldeBexCalibrationLSC>(board, ChipID.I5, out main);
@@ -200,6 +203,13 @@ namespace Tests
                 int[] green = Row(Board.Find<DataGridView>(lsc, "LSCTable"), 1);
                 Assert.Equal(256, green[0]);
                 Assert.True(green[19] > green[9] && green[9] > green[3] && green[3] > 256, string.Join(",", green));
+                // Show LSC Table draws the gains at the first tick.
+                System.Windows.Forms.DataVisualization.Charting.Chart chart = Board.Find<System.Windows.Forms.DataVisualization.Charting.Chart>(lsc, "RGBChart");
+                bool drawn = false;
+                chart.Paint += (sender, e) => drawn = true;
+                Board.Find<CheckBox>(lsc, "checkBox_ShowTable").Checked = true;
+                Assert.True(Ui.Until(() => drawn));
+                Assert.Equal(green[19], chart.Series[1].Points[19].YValues[0]);
 
                 Board.Find<Button>(lsc, "btn_ApplyToCamera").PerformClick();
                 Assert.True(Ui.Until(() => BitConverter.ToUInt16(board.Read("GetLSC"), 4) == 16));
@@ -213,7 +223,7 @@ namespace Tests
         [Fact]
         public void AlscGainsPerGridNodeAndApply()
         {
-            using (Board board = MakeBoard(15 * 17))
+            using (Board board = MakeBoard(15, 17))
             {
                 Form main;
                 FormJaldeBexCalibrationALSC alsc = Open<FormJaldeBexCalibrationALSC>(board, ChipID.I3A, out main);
@@ -227,7 +237,9 @@ namespace Tests
 
                 Board.Find<CheckBox>(alsc, "ApplyAll").Checked = true;
                 Board.Find<Button>(alsc, "btn_ApplyToCamera").PerformClick();
-                Assert.True(Ui.Until(() => BitConverter.ToUInt16(board.Read("GetALSC"), 4 + 2 * (8 * 15 + 7)) == 1024));
+                // After GridX, GridY, the CTs, the delta modes and the two 16-byte LUTs.
+                Assert.True(Ui.Until(() => BitConverter.ToUInt16(board.Read("GetALSC"), 4 + 16 + 32 + 2 * (8 * 15 + 7)) == 1024));
+                Assert.Equal(15, board.Read("GetALSC")[4]);
                 main.Dispose();
             }
         }
@@ -235,7 +247,7 @@ namespace Tests
         [Fact]
         public void DeltaLutsReachTheAlscCalculation()
         {
-            using (Board board = MakeBoard(459))
+            using (Board board = MakeBoard(27, 17))
             {
                 Form main;
                 FormJaldeBexCalibrationALSC alsc = Open<FormJaldeBexCalibrationALSC>(board, ChipID.I5, out main);

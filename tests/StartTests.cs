@@ -13,6 +13,16 @@ namespace Tests
             return form.Controls.OfType<StatusStrip>().Single().Items[0].Text;
         }
 
+        /// <summary>
+        /// Straight from the first tab to the OBC tab: only the OBC page shows.
+        /// </summary>
+        private static void ObcTabShowsItsOwnForm(Form form)
+        {
+            TabControl tabs = form.Controls.OfType<TabControl>().Single();
+            tabs.SelectedIndex = 2;
+            Assert.Equal(new[] { "FormJaldeBexCalibrationOBC" }, tabs.TabPages.Cast<TabPage>().Where(page => page.Visible).Select(page => page.Controls[0].GetType().Name));
+        }
+
         [Fact]
         public void MainWindowHasThreeCalibrationTabsAndReadsDisconnected()
         {
@@ -23,6 +33,7 @@ namespace Tests
                 Assert.Equal(3, tabs.TabPages.Count);
                 Assert.All(tabs.TabPages.Cast<TabPage>(), page => Assert.Single(page.Controls.OfType<Form>()));
                 Assert.Contains("Disconnect", StatusText(form));
+                ObcTabShowsItsOwnForm(form);
             }
         }
 
@@ -36,6 +47,7 @@ namespace Tests
                 {
                     form.Show();
                     Assert.Contains("Connect. ChipID = I5", StatusText(form));
+                    ObcTabShowsItsOwnForm(form);
                 }
             }
         }

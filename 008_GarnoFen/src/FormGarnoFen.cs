@@ -73,7 +73,6 @@ namespace GarnoFen
             formJaldebexCalibrationLSC.Top = 0;
             formJaldebexCalibrationLSC.Left = 0;
             this.LSC_tabPage.Controls.Add(formJaldebexCalibrationLSC);
-            this.LSC_tabPage.Show();
 
             FormJaldeBexCalibrationOBC formJaldebexCalibrationOBC = new FormJaldeBexCalibrationOBC();
             formJaldebexCalibrationOBC.FormBorderStyle = FormBorderStyle.None;
@@ -82,7 +81,6 @@ namespace GarnoFen
             formJaldebexCalibrationOBC.Top = 0;
             formJaldebexCalibrationOBC.Left = 0;
             this.OBC_tabPage.Controls.Add(formJaldebexCalibrationOBC);
-            this.OBC_tabPage.Show();
 
             // Replaces the title that InitializeComponent set.
             this.Text = GarnoFen_FORM_NAME;
@@ -115,7 +113,6 @@ namespace GarnoFen
             formJaldebexCalibrationLSC.Top = 0;
             formJaldebexCalibrationLSC.Left = 0;
             this.LSC_tabPage.Controls.Add(formJaldebexCalibrationLSC);
-            this.LSC_tabPage.Show();
 
             FormJaldeBexCalibrationOBC formJaldebexCalibrationOBC = new FormJaldeBexCalibrationOBC(iqcomm, id, version);
             formJaldebexCalibrationOBC.FormBorderStyle = FormBorderStyle.None;
@@ -124,7 +121,6 @@ namespace GarnoFen
             formJaldebexCalibrationOBC.Top = 0;
             formJaldebexCalibrationOBC.Left = 0;
             this.OBC_tabPage.Controls.Add(formJaldebexCalibrationOBC);
-            this.OBC_tabPage.Show();
 
             this.Text = GarnoFen_FORM_NAME;
             // A null iqcomm means there is no communication library. IsConnected is only called

@@ -1635,7 +1635,7 @@ namespace GarnoFen
                     start_addrByte = BitConverter.GetBytes((short)DeltaMode);
                     Buffer.BlockCopy(start_addrByte, 0, rawdata, start_addr, 1);
                     start_addr += 1 + 3;
-                    start_addrByte = BitConverter.GetBytes(DeltaModeAdvEn);
+                    start_addrByte = BitConverter.GetBytes(Convert.ToInt32(DeltaModeAdvEn));
                     Buffer.BlockCopy(start_addrByte, 0, rawdata, start_addr, 4);
                     start_addr += 1 + 3;
                     Buffer.BlockCopy(DeltaXLut, 0, rawdata, start_addr, LutSize);

@@ -750,6 +750,7 @@ namespace GarnoFen
             this.LSCTable.RowHeadersVisible = false;
             this.LSCTable.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
             this.LSCTable.RowTemplate.Height = 24;
+            this.LSCTable.ScrollBars = System.Windows.Forms.ScrollBars.Horizontal;
             this.LSCTable.Size = new System.Drawing.Size(1080, 120);
             this.LSCTable.TabIndex = 34;
             this.LSCTable.Visible = false;
