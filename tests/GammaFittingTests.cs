@@ -137,8 +137,15 @@ namespace Tests
             using (Form form = IQTool.Program.CreateForm("FormGammaFitting", null, ChipID.I5))
             {
                 form.Show();
+                string[] listed = null;
                 Ui.OnDialog<FormRawSetting>(dialog =>
                 {
+                    GridItem root = Board.Find<PropertyGrid>(dialog, "SettingPropertyGrid").SelectedGridItem;
+                    while (root.Parent != null)
+                    {
+                        root = root.Parent;
+                    }
+                    listed = root.GridItems.Cast<GridItem>().SelectMany(category => category.GridItems.Cast<GridItem>()).Select(setting => setting.Label).ToArray();
                     dialog.RawWidth = 40;
                     dialog.RawHeight = 20;
                     dialog.RawBitWidth = 12;
@@ -147,6 +154,8 @@ namespace Tests
                 ToolStripMenuItem item = form.Controls.OfType<MenuStrip>().Single().Items.Cast<ToolStripMenuItem>().SelectMany(menu => menu.DropDownItems.OfType<ToolStripMenuItem>()).Single(menu => menu.Name == "rawSettingToolStripMenuItem");
                 item.PerformClick();
                 Assert.Equal(40, GammaFitting.Properties.Settings.Default.RawWidth);
+                // The grid lists the dialog's settings, none of the Form's own properties.
+                Assert.Equal(new[] { "RawBgain", "RawBitWidth", "RawFormat", "RawHeight", "RawOB", "RawOBRatio", "RawRgain", "RawWidth" }, listed);
                 Ui.OnFileDialog(RawImageTests.MakeRaw(40, 20, 1000, 2000, 3000) + ".raw");
                 File.Move(Ui.PendingFile.Substring(0, Ui.PendingFile.Length - 4), Ui.PendingFile);
                 Board.Find<Button>(form, "btnOpenSource").PerformClick();

@@ -71,7 +71,7 @@ namespace GammaFitting
             // 
             this.AcceptButton = this.OKButton;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.CancelButton = this.CancelButton_;
             this.ClientSize = new System.Drawing.Size(384, 459);
             this.Controls.Add(this.CancelButton_);

@@ -32,8 +32,7 @@ namespace GammaFitting
         private void FormRawSetting_Load(object sender, EventArgs e)
         {
             // The grid lists only this dialog's own settings, not the Form's properties.
-            SettingPropertyGrid.BrowsableAttributes = new AttributeCollection(new CategoryAttribute("Raw"));
-            SettingPropertyGrid.SelectedObject = this;
+            SettingPropertyGrid.SelectedObject = new GarnoFen.CategoryView(this, "Raw");
         }
     }
 }

@@ -49,8 +49,7 @@ namespace GarnoFen
         private void FormDeltaSetting_Load(object sender, EventArgs e)
         {
             // The grid lists only this dialog's own settings, not the Form's properties.
-            SettingPropertyGrid.BrowsableAttributes = new AttributeCollection(new CategoryAttribute("Delta"));
-            SettingPropertyGrid.SelectedObject = this;
+            SettingPropertyGrid.SelectedObject = new CategoryView(this, "Delta");
         }
     }
 }

@@ -52,8 +52,7 @@ namespace GarnoFen
         private void FormRawSetting_Load(object sender, EventArgs e)
         {
             // The grid lists only this dialog's own settings, not the Form's properties.
-            SettingPropertyGrid.BrowsableAttributes = new AttributeCollection(new CategoryAttribute("Raw"));
-            SettingPropertyGrid.SelectedObject = this;
+            SettingPropertyGrid.SelectedObject = new CategoryView(this, "Raw");
         }
     }
 }
