@@ -23,9 +23,11 @@ namespace Examples
                     return Awb(args);
                 case "ccm":
                     return Ccm(args);
+                case "wb":
+                    return WhiteBalance(args);
                 default:
-                    Console.Error.WriteLine("usage: Examples.exe raw|awb <file.raw> <width> <height> <bits> <pattern> <out.bmp>");
-                    Console.Error.WriteLine("       Examples.exe ccm <source.png> <target.png>");
+                    Console.Error.WriteLine("usage: Examples.exe raw|awb|wb <file.raw> <width> <height> <bits> <pattern> <out.bmp>");
+                    Console.Error.WriteLine("       Examples.exe ccm <source.png> <target.png> [hue saturation]");
                     return 2;
             }
         }
@@ -92,13 +94,13 @@ namespace Examples
         /// <summary>
         /// 004: the user marks the 24-patch chart on both pictures; the colour matrix that takes
         /// the source's colour patches to the target's Lab is fitted, printed with its errors, and
-        /// the corrected source saved beside it.
+        /// the corrected source saved beside it, with the hue and saturation shift when given.
         /// </summary>
         private static int Ccm(string[] args)
         {
             Bitmap picture = new Bitmap(args[1]);
-            IspUtility.RGBColor[] source = MarkChart(picture, out IspUtility.LabColor[] unused);
-            IspUtility.RGBColor[] target = MarkChart(new Bitmap(args[2]), out IspUtility.LabColor[] targetLab);
+            IspUtility.RGBColor[] source = MarkChart(picture, out IspUtility.LabColor[] unused, out _);
+            IspUtility.RGBColor[] target = MarkChart(new Bitmap(args[2]), out IspUtility.LabColor[] targetLab, out _);
             if (source == null || target == null)
             {
                 Console.Error.WriteLine("no chart marked");
@@ -114,22 +116,60 @@ namespace Examples
             }
             Console.WriteLine("Lab error avg: " + ccm.m_LabErrorAvg.ToString("F3") + "  max: " + ccm.m_LabErrorMax.ToString("F3"));
             Bitmap preview = new Bitmap(picture.Width, picture.Height);
-            ccm.GetColor(matrix, new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 }, 100, new double[9], picture, preview);
+            if (args.Length > 4)
+            {
+                ccm.GetHSVColor(matrix, new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 }, 100, new double[9], picture, preview, int.Parse(args[3]), int.Parse(args[4]));
+            }
+            else
+            {
+                ccm.GetColor(matrix, new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 }, 100, new double[9], picture, preview);
+            }
             string path = Path.ChangeExtension(args[1], ".ccm.png");
             preview.Save(path, ImageFormat.Png);
             Console.WriteLine("saved " + path);
             return 0;
         }
 
-        private static IspUtility.RGBColor[] MarkChart(Bitmap picture, out IspUtility.LabColor[] lab)
+        /// <summary>
+        /// 004: a raw frame through the pipeline; the user marks the 24-patch chart on it, and the
+        /// white balance from its grey patches is applied, printed and saved as a bitmap.
+        /// </summary>
+        private static int WhiteBalance(string[] args)
+        {
+            IspUtility.RawImage raw = new IspUtility.RawImage((IspUtility.RAW_FORMAT)Enum.Parse(typeof(IspUtility.RAW_FORMAT), args[5]), int.Parse(args[4]), int.Parse(args[2]), int.Parse(args[3]));
+            string error = raw.OpenFile(args[1]);
+            if (error == "")
+            {
+                if (MarkChart(raw.GetBitmap(), out _, out Rectangle[] patches) == null)
+                {
+                    Console.Error.WriteLine("no chart marked");
+                    return 1;
+                }
+                int[] gamma = Enumerable.Range(0, 256).ToArray();
+                error = new IspUtility.CcmUtility(0, 0, 0, new double[9], null, null, null, ref gamma, ref gamma, ref gamma).GetRawImageWidthWB(raw, patches, out Bitmap balanced);
+                if (error == "")
+                {
+                    Console.WriteLine("RGain: " + raw.Rgain + "  BGain: " + raw.Bgain);
+                    balanced.Save(args[6], ImageFormat.Bmp);
+                    Console.WriteLine("saved " + args[6]);
+                    return 0;
+                }
+            }
+            Console.Error.WriteLine(error);
+            return 1;
+        }
+
+        private static IspUtility.RGBColor[] MarkChart(Bitmap picture, out IspUtility.LabColor[] lab, out Rectangle[] patches)
         {
             IspUtility.RGBColor[] rgb = null;
             lab = null;
+            patches = null;
             using (CCMAnalyzer.FormLoadImage form = new CCMAnalyzer.FormLoadImage(picture, 24))
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {
                     form.GetColorMatrixInfo(out rgb, out lab);
+                    form.GetSelectROI(out patches);
                 }
             }
             return rgb;

@@ -98,6 +98,14 @@ namespace Tests
                     Assert.True(Math.Abs(a.R - e.R) <= 3 && Math.Abs(a.G - e.G) <= 3 && Math.Abs(a.B - e.B) <= 3, a + " " + e);
                 }
             }
+            // A hue of 64 steps (60 degrees) turns the red patch towards yellow.
+            AwbAnalyzerComboTests.RunExample("ccm", source, target, "64", "64");
+            using (Bitmap turned = new Bitmap(Path.ChangeExtension(source, ".ccm.png")))
+            using (Bitmap expected = new Bitmap(target))
+            {
+                Color red = expected.GetPixel(270, 270), shifted = turned.GetPixel(270, 270);
+                Assert.True(shifted.G - red.G > 60 && Math.Abs(shifted.R - red.R) < 40, shifted + " " + red);
+            }
             File.Delete(Path.ChangeExtension(source, ".ccm.png"));
             File.Delete(source);
             File.Delete(target);
@@ -216,14 +224,38 @@ namespace Tests
         [Fact]
         public void WhiteBalanceFromTheGreyPatches()
         {
+            // The chart as a 12-bit RGGB raw whose grey row holds R at 0.8 and B at 0.9 of G.
+            string chart = Path.GetTempFileName();
+            using (Bitmap picture = Chart(0))
+            {
+                File.WriteAllBytes(chart, Enumerable.Range(0, 640 * 480).SelectMany(i =>
+                {
+                    Color c = picture.GetPixel(i % 640, i / 640);
+                    double tint = i / 640 >= 320 && i / 640 < 420 && i % 640 >= 20 && i % 640 < 620 ? 1 : 0;
+                    int level = i % 2 == 0 && i / 640 % 2 == 0 ? (int)(c.R * (1 - 0.2 * tint)) : i % 2 == 1 && i / 640 % 2 == 1 ? (int)(c.B * (1 - 0.1 * tint)) : c.G;
+                    return BitConverter.GetBytes((ushort)(16 * level));
+                }).ToArray());
+            }
+            Ui.OnDialog<FormLoadImage>(form => Drag(form, false));
+            string[] lines = AwbAnalyzerComboTests.RunExample("wb", chart, "640", "480", "12", "BAYER_RG", chart + ".bmp");
+            // G / R and G / B of the grey patches, 1024 = 1.0.
+            int[] gains = lines[0].Split(' ').Where(word => word.Length > 0 && char.IsDigit(word[0])).Select(int.Parse).ToArray();
+            Assert.InRange(gains[0], 1270, 1290);
+            Assert.InRange(gains[1], 1130, 1150);
+            using (Bitmap saved = new Bitmap(chart + ".bmp"))
+            {
+                Color c = saved.GetPixel(270, 370);
+                Assert.True(Math.Abs(c.R - c.G) <= 2 && Math.Abs(c.B - c.G) <= 2 && c.G > 100, c.ToString());
+            }
+            File.Delete(chart + ".bmp");
+            File.Delete(chart);
+
             string path = RawImageTests.MakeRaw(64, 48, 1000, 2000, 1500);
             RawImage raw = new RawImage(RAW_FORMAT.BAYER_RG, 12, 64, 48);
             Assert.Equal("", raw.OpenFile(path));
             Rectangle[] rectangles = Enumerable.Range(0, 24).Select(i => new Rectangle(4 + 8 * (i % 6), 4 + 8 * (i / 6), 4, 4)).ToArray();
             CcmUtility ccm = Ccm(null, null, null);
-            Assert.Equal("", ccm.GetRawImageWidthWB(raw, rectangles, out Bitmap balanced));
-            Color c = balanced.GetPixel(30, 20);
-            Assert.True(Math.Abs(c.R - c.G) <= 1 && Math.Abs(c.B - c.G) <= 1 && c.G > 100, c.ToString());
+            Bitmap balanced;
             Assert.Equal("Calcaulte WB gain error!!", ccm.GetRawImageWidthWB(raw, rectangles.Take(18).ToArray(), out balanced));
             Assert.Equal("No raw data image!!", ccm.GetRawImageWidthWB(null, rectangles, out balanced));
             File.Delete(path);

@@ -58,6 +58,19 @@ namespace IspUtility
         }
 
         /// <summary>
+        /// The white-balance gains in use, in WBGainBase units.
+        /// </summary>
+        public int Rgain
+        {
+            get { return m_Pipeline.m_ParamWB.Rgain; }
+        }
+
+        public int Bgain
+        {
+            get { return m_Pipeline.m_ParamWB.Bgain; }
+        }
+
+        /// <summary>
         /// Reads the frame and runs the pipeline. Returns "" on success, else the error text.
         /// </summary>
         public string OpenFile(string path)
