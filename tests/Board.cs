@@ -111,7 +111,7 @@ namespace Tests
             {
                 Form[] forms = Application.OpenForms.Cast<Form>().ToArray();
                 Unanswered = "The forms " + string.Join(", ", forms.Select(form => form.GetType().Name)) + " did not answer within 15 s.";
-                foreach (Form form in forms)
+                foreach (Form form in forms.Where(form => form.IsHandleCreated))
                 {
                     form.BeginInvoke((Action)form.Dispose);
                 }
@@ -165,7 +165,8 @@ namespace Tests
         private static readonly System.Collections.Generic.Dictionary<Type, Action<Form>> s_Dialogs = new System.Collections.Generic.Dictionary<Type, Action<Form>>();
 
         /// <summary>
-        /// Answers the next dialogs of type T: the action fills them in, then OK.
+        /// Answers the next dialogs of type T (shown with ShowDialog): the action fills them in,
+        /// then OK.
         /// </summary>
         public static void OnDialog<T>(Action<T> fill) where T : Form
         {
@@ -207,7 +208,7 @@ namespace Tests
         private static readonly System.Collections.Generic.Dictionary<Form, DateTime> s_Shown = new System.Collections.Generic.Dictionary<Form, DateTime>();
 
         /// <summary>
-        /// The dialog that was closed because nothing answered it, if any.
+        /// What was closed because it did not answer in time, if anything.
         /// </summary>
         public static string Unanswered;
 
@@ -317,8 +318,8 @@ namespace Tests
     }
 
     /// <summary>
-    /// Starts answering the message boxes before each test, and fails a test whose dialog was
-    /// left unanswered.
+    /// Starts answering the message boxes before each test, and fails a test whose dialog or
+    /// form did not answer in time.
     /// </summary>
     [AttributeUsage(AttributeTargets.Assembly)]
     internal sealed class DialogsAnsweredAttribute : Xunit.Sdk.BeforeAfterTestAttribute
