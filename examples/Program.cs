@@ -116,13 +116,14 @@ namespace Examples
             }
             Console.WriteLine("Lab error avg: " + ccm.m_LabErrorAvg.ToString("F3") + "  max: " + ccm.m_LabErrorMax.ToString("F3"));
             Bitmap preview = new Bitmap(picture.Width, picture.Height);
+            double[] fineTune = { 1, 0, 0, 0, 1, 0, 0, 0, 1 };
             if (args.Length > 4)
             {
-                ccm.GetHSVColor(matrix, new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 }, 100, new double[9], picture, preview, int.Parse(args[3]), int.Parse(args[4]));
+                ccm.GetHSVColor(matrix, fineTune, 100, new double[9], picture, preview, int.Parse(args[3]), int.Parse(args[4]));
             }
             else
             {
-                ccm.GetColor(matrix, new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 }, 100, new double[9], picture, preview);
+                ccm.GetColor(matrix, fineTune, 100, new double[9], picture, preview);
             }
             string path = Path.ChangeExtension(args[1], ".ccm.png");
             preview.Save(path, ImageFormat.Png);
