@@ -664,7 +664,7 @@ namespace AwbAnalyzer
         {
             string retCode = "";
 
-            if (nStartIdx < AWB_CT_CURVE_NUM && nEndIdx < AWB_CT_CURVE_NUM)
+            if (nStartIdx >= 0 && nStartIdx <= nEndIdx && nStartIdx < AWB_CT_CURVE_NUM && nEndIdx < AWB_CT_CURVE_NUM)
             {
                 this.m_LightStartIdx = nStartIdx;
                 this.m_LightEndIdx = nEndIdx;
