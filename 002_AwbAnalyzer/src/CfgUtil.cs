@@ -249,8 +249,8 @@ namespace AwbAnalyzer
 
         /// <summary>
         /// Unlike the 1D search, this one matches the bare tag without "=" and keeps backslashes,
-        /// which Get2Ddata2 removes. A block is only parsed once a later line containing "=" closes
-        /// it, and a block still open at the end of the file is never parsed.
+        /// which Get2Ddata2 removes. A block is parsed once a later line containing "=" closes
+        /// it, and a block still open at the end of the file is parsed after the last line.
         /// </summary>
         public bool Get2DArrayByTag(string strTag, out int[,] pDataArray)
         {
@@ -286,6 +286,13 @@ namespace AwbAnalyzer
                     strTempLine = strLine;
                 }
             }
+            if (bTagStarting)
+            {
+                bTagStarting = false;
+                strTempLine = strTempLine.Replace(strTag + "=", "");
+                Get2Ddata2(strTempLine, out pDataArray);
+                bGetData = true;
+            }
             return bGetData;
         }
 
@@ -301,15 +308,10 @@ namespace AwbAnalyzer
             {
                 for (int i = 0; i < pTagData.GetLength(0); i++)
                 {
-                    // Only row 0 starts with the tag name. strText is reset on every row, so the
-                    // returned text holds only the last row.
+                    // Only row 0 starts with the tag name. Later rows are appended to strText.
                     if (i == 0)
                     {
                         strText = strTagName.Replace("DBG_", "");                    }
-                    else
-                    {
-                        strText = "";
-                    }
 
                     strText = strText + "{";
                     for (int j = 0; j < pTagData.GetLength(1); j++)
