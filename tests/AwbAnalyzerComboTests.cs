@@ -115,6 +115,8 @@ namespace Tests
                 Assert.Equal(2268, algo.m_FinalGainR);
                 Assert.Equal(1461, algo.m_FinalGainB);
             }
+            // Both exposures asked for while only the long one was measured: the long one counts.
+            Assert.Equal(2268, Algo(AwbAlgMode.e_AWB_ALG_GRAYWORLD, AwbExposureType.E_AWB_BOTH_EXPOSURE, Statistics(11520, 0, 0, 0, 200)).m_FinalGainR);
         }
 
         [Fact]

@@ -693,6 +693,10 @@ namespace AwbAnalyzerCombo
         {
             int index = 0;
             this.m_TotalCount = 0;
+            if (AlgoBlock.Count == 0)
+            {
+                return;
+            }
             for (int i = 0; i < sAwbStatis.Height; i += this.m_nSubSampleY)
             {
                 for (int j = 0; j < sAwbStatis.Width; j += this.m_nSubSampleX)
