@@ -126,6 +126,12 @@ namespace Tests
                     {
                         continue;
                     }
+                    // A click without a drag marks no patch, so OK turns off again.
+                    PictureBox picture = Board.Find<PictureBox>(form, "picSelectImage");
+                    Ui.Mouse(picture, "OnMouseDown", 50, 50);
+                    Ui.Mouse(picture, "OnMouseUp", 50, 50);
+                    Assert.False(Board.Find<Button>(form, "btnSelectOk").Enabled);
+                    Drag(form, false);
                     form.GetSelectROI(out Rectangle[] rectangles);
                     form.GetColorMatrixInfo(out RGBColor[] rgb, out LabColor[] lab);
                     Assert.Equal(24, rectangles.Length);

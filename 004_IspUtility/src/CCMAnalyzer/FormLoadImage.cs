@@ -281,6 +281,11 @@ namespace CCMAnalyzer
 					pb.Refresh();
 					Graphics gr = pb.CreateGraphics();
 					DrawColorCheckerROI(gr, m_SelectImage, m_rectZoomDisplay, m_ptSelectP0, m_ptSelectP1, m_rectSelect);
+					if (m_rectSelect[0].Width <= 0 || m_rectSelect[0].Height <= 0)
+					{
+						btnSelectOk.Enabled = false;
+						return;
+					}
 					GetColorMatrixData(m_SelectImage, m_rectSelect, m_SelectRgb);
 					GetColorMatrixLab(m_SelectRgb, m_SelectLab);
 					// The stored ROI is in picture-box coordinates, not bitmap coordinates. Widths
