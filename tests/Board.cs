@@ -194,7 +194,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Answers the next open or save file dialog with that path.
+        /// Answers the next open or save file dialog with that path, or cancels it for null.
         /// </summary>
         public static void OnFileDialog(string path)
         {
@@ -272,8 +272,9 @@ namespace Tests
                         {
                             path = s_Files.Dequeue();
                         }
-                        All(dialog).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown && box.GetType() == typeof(ComboBox)).Text = path;
-                        All(dialog).OfType<Button>().First(button => button.Text.Replace("&", "") == "Open" || button.Text.Replace("&", "") == "Save").PerformClick();
+                        string[] answers = path == null ? new[] { "Cancel" } : new[] { "Open", "Save" };
+                        All(dialog).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown && box.GetType() == typeof(ComboBox)).Text = path ?? "";
+                        All(dialog).OfType<Button>().First(button => answers.Contains(button.Text.Replace("&", ""))).PerformClick();
                     }
                     finally
                     {

@@ -142,10 +142,17 @@ namespace Tests
                 Board.Find<Button>(obc, "CalOBGain").PerformClick();
                 Assert.Equal(70, BitConverter.ToUInt16(File.ReadAllBytes(raw + ".OBC.data"), 2 * 48));
 
-                // Load Cali Data: the chosen .data file goes to the board as it is.
+                // Load Cali Data: the chosen .data file goes to the board as it is. With the
+                // file dialog cancelled, Cali Apply asks for a file.
                 string data = Path.Combine(board.Folder, "cali.data");
                 File.WriteAllBytes(data, new byte[] { 1, 2, 3, 4, 5 });
                 Board.Find<CheckBox>(obc, "LoadCaliData").Checked = true;
+                Ui.OnFileDialog(null);
+                Board.Find<Button>(obc, "SelectFilePathButton").PerformClick();
+                Board.Find<CheckBox>(obc, "LoadCaliData").Checked = false;
+                Board.Find<CheckBox>(obc, "LoadCaliData").Checked = true;
+                Board.Find<Button>(obc, "CaliApply").PerformClick();
+                Assert.Contains("[Apply OBC Table To EVB] - Please select the Cali file.", Ui.Messages);
                 Board.Find<TextBox>(obc, "FilePathTextBox").Text = data;
                 Board.Find<Button>(obc, "CaliApply").Enabled = true;
                 Board.Find<Button>(obc, "CaliApply").PerformClick();

@@ -1101,8 +1101,11 @@ namespace GarnoFen
             strChipName = "";
             strFilePath = m_strFileName;
 
-            strChipName = m_IQComm.GetChipNameByID(m_chipID, STRING_OPERATE_TYPE_E.CHIPID_TO_STRING);
-            m_IQComm.GetCalibrateLibChipInfoID(m_chipID, ref m_chipInfoID);
+            if (m_IQComm != null)
+            {
+                strChipName = m_IQComm.GetChipNameByID(m_chipID, STRING_OPERATE_TYPE_E.CHIPID_TO_STRING);
+                m_IQComm.GetCalibrateLibChipInfoID(m_chipID, ref m_chipInfoID);
+            }
 
             try
             {
@@ -1402,6 +1405,11 @@ namespace GarnoFen
                     {
                         //LoadCaliData::Decode
                         //保留原本open path功能，路徑改為可以讓data檔案直接自動建入路徑
+                        if (!File.Exists(FilePathTextBox.Text))
+                        {
+                            MessageBox.Show("[Apply OBC Table To EVB] - Please select the Cali file.");
+                            return;
+                        }
                         binaryReader = new BinaryReader(File.Open(FilePathTextBox.Text, FileMode.Open));
                         nSendDataLength = (int)binaryReader.BaseStream.Length;
                         arSendData = binaryReader.ReadBytes(nSendDataLength);
