@@ -632,7 +632,7 @@ namespace NorraNia
                     // The first pass only sums file sizes, so the buffer can be allocated once.
                     // The second pass reads each file in the same order, so the board gets the
                     // files back to back. In short/long mode that means short first, then long.
-                    objBinaryReader = new BinaryReader(File.Open(spstr[index], FileMode.Open));
+                    objBinaryReader = new BinaryReader(File.Open(spstr[index], FileMode.Open, FileAccess.Read));
                     nTotalSize += (int)objBinaryReader.BaseStream.Length;
                     objBinaryReader.Close();
                 }
@@ -645,7 +645,7 @@ namespace NorraNia
                 {
                     int nsize = 0;
 
-                    objBinaryReader = new BinaryReader(File.Open(spstr[arrCount], FileMode.Open));
+                    objBinaryReader = new BinaryReader(File.Open(spstr[arrCount], FileMode.Open, FileAccess.Read));
 
                     nsize = (int)objBinaryReader.BaseStream.Length;
                     objBinaryReader.ReadBytes(nsize).CopyTo(uploadfileByte, nOffset);
@@ -795,7 +795,14 @@ namespace NorraNia
         {
             // Marshals to the UI thread without waiting, because the upload and stop tasks call
             // this from worker threads. BeginInvoke needs the form's handle to still exist.
-            this.BeginInvoke(new UpdateStatusInfoHandle(UpdateStatusInfo), strResult);
+            try
+            {
+                this.BeginInvoke(new UpdateStatusInfoHandle(UpdateStatusInfo), strResult);
+            }
+            catch (InvalidOperationException)
+            {
+                // The form has been closed, so there is no status bar left to update.
+            }
         }
 
         //Update Button enable status
@@ -821,7 +828,14 @@ namespace NorraNia
         private void ChangeButtonStatus(bool startButtonEnable, bool stopButtonEnable, bool selectFileEnable)
         {
             // Same marshalling as ChangeStatus, for the button states.
-            this.BeginInvoke(new UpdateButtonStatusHandle(UpdateButtonStatus), startButtonEnable, stopButtonEnable, selectFileEnable);
+            try
+            {
+                this.BeginInvoke(new UpdateButtonStatusHandle(UpdateButtonStatus), startButtonEnable, stopButtonEnable, selectFileEnable);
+            }
+            catch (InvalidOperationException)
+            {
+                // The form has been closed, so there are no buttons left to update.
+            }
         }
 
         /// <summary>
