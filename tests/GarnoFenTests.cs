@@ -188,6 +188,23 @@ namespace Tests
                 // A disconnected board leaves nothing to apply to.
                 Assert.False(Board.Find<Button>(obc, "btn_ApplyToCamera").Parent.Enabled);
             }
+            using (Board board = new Board())
+            using (Form main = new FormGarnoFen())
+            {
+                // Without a board, each tab still calculates from a raw.
+                main.Show();
+                string raw = MakeRaw(board, (c, x, y) => new[] { 64, 66, 68, 70 }[c]);
+                TabControl tabs = main.Controls.OfType<TabControl>().Single();
+                foreach (TabPage page in tabs.TabPages)
+                {
+                    tabs.SelectedTab = page;
+                    Form form = (Form)page.Controls[0];
+                    string calculate = form is FormJaldeBexCalibrationOBC ? "CalOBGain" : "GenTable";
+                    LoadRaw(form, raw, calculate);
+                    Board.Find<Button>(form, calculate).PerformClick();
+                }
+                Assert.Equal(70, Row(Board.Find<DataGridView>(main, "RGBTable"), 3)[0]);
+            }
         }
 
         [Fact]

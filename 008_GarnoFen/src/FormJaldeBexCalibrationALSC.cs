@@ -1352,8 +1352,11 @@ namespace GarnoFen
 
             chipName = "";
             string fileName = m_strFileName;
-            chipName = m_IQComm.GetChipNameByID(m_chipID, default(STRING_OPERATE_TYPE_E));
-            m_IQComm.GetCalibrateLibChipInfoID(m_chipID, ref m_chipInfoID);
+            if (m_IQComm != null)
+            {
+                chipName = m_IQComm.GetChipNameByID(m_chipID, default(STRING_OPERATE_TYPE_E));
+                m_IQComm.GetCalibrateLibChipInfoID(m_chipID, ref m_chipInfoID);
+            }
             try
             {
                 IntPtr handle = DoCalibration_CreateHandle();
@@ -2026,6 +2029,11 @@ namespace GarnoFen
                             // The whole file is read into arSendData before the work is queued.
                             // The reader can therefore be closed at once, and the queued task uses
                             // only the in-memory copy.
+                            if (!File.Exists(FilePathTextBox.Text))
+                            {
+                                MessageBox.Show("[Apply ALSC Table To EVB] - Please select the Cali file.");
+                                return;
+                            }
                             binaryReader = new System.IO.BinaryReader(System.IO.File.Open(FilePathTextBox.Text, FileMode.Open));
                             nSendDataLength = (int)binaryReader.BaseStream.Length;
                             arSendData = binaryReader.ReadBytes(nSendDataLength);

@@ -1545,8 +1545,11 @@ namespace GarnoFen
 
             strChipName = "";
             strFileName = m_strFileName;
-            strChipName = m_IQComm.GetChipNameByID(m_chipID, STRING_OPERATE_TYPE_E.Upper);
-            m_IQComm.GetCalibrateLibChipInfoID(m_chipID, ref m_chipInfoID);
+            if (m_IQComm != null)
+            {
+                strChipName = m_IQComm.GetChipNameByID(m_chipID, STRING_OPERATE_TYPE_E.Upper);
+                m_IQComm.GetCalibrateLibChipInfoID(m_chipID, ref m_chipInfoID);
+            }
             try
             {
                 var handle = DoCalibration_CreateHandle();
@@ -2248,6 +2251,11 @@ namespace GarnoFen
                         if (LoadCaliData.Checked == true)
                         {
                             //transform bin to byte[]
+                            if (!File.Exists(FilePathTextBox.Text))
+                            {
+                                MessageBox.Show("[Apply LSC Table To EVB] - Please select the Cali file.");
+                                return;
+                            }
                             binaryReader = new BinaryReader(File.Open(FilePathTextBox.Text, FileMode.Open));
                             nSendDataLength = (int)binaryReader.BaseStream.Length;
                             arSendData = binaryReader.ReadBytes(nSendDataLength);
