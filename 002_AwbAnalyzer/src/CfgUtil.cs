@@ -33,7 +33,7 @@ namespace AwbAnalyzer
 
             try
             {
-                using (FileStream fs = File.Open(strFileName, FileMode.Open))
+                using (FileStream fs = File.Open(strFileName, FileMode.Open, FileAccess.Read))
                 {
                     using (StreamReader sr = new StreamReader(fs))
                     {

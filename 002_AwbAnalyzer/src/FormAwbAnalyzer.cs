@@ -1930,7 +1930,7 @@ namespace AwbAnalyzer
             }
             try
             {
-                using (FileStream msCT = File.Open(strFileName, FileMode.Open))
+                using (FileStream msCT = File.Open(strFileName, FileMode.Open, FileAccess.Read))
                 {
                     using (StreamReader srTemp = new StreamReader(msCT))
                     {

@@ -551,7 +551,7 @@ namespace AwbAnalyzerCombo
 
             m_BayerArrayOri = new ushort[m_RawType.Width * m_RawType.Height];
             m_BayerArray = new ushort[m_RawType.Width * m_RawType.Height];
-            using (System.IO.FileStream vfs = System.IO.File.Open(strFileName, System.IO.FileMode.Open))
+            using (System.IO.FileStream vfs = System.IO.File.Open(strFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
             {
                 using (System.IO.BinaryReader vbr = new System.IO.BinaryReader(vfs))
                 {

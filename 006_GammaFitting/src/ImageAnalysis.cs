@@ -1093,7 +1093,7 @@ namespace GammaFitting
 
             ListFiles(ref sRawFiles, strFolder);
 
-            using (FileStream fileSrc = File.Open(strTemplate, FileMode.Open))
+            using (FileStream fileSrc = File.Open(strTemplate, FileMode.Open, FileAccess.Read))
             {
                 using (StreamReader reader = new StreamReader(fileSrc))
                 {

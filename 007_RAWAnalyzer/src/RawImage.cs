@@ -596,7 +596,7 @@ namespace RAWAnalyzer
             m_BayerArrayOri = new UInt16[m_RawType.Width * m_RawType.Height];
             m_BayerArray = new UInt16[m_RawType.Width * m_RawType.Height];
 
-            using (FileStream f = File.Open(strFileName, FileMode.Open))
+            using (FileStream f = File.Open(strFileName, FileMode.Open, FileAccess.Read))
             using (BinaryReader b = new BinaryReader(f))
             {
                 // Convert.ToInt32 throws for files of 2 GiB or more.

@@ -2034,7 +2034,7 @@ namespace GarnoFen
                                 MessageBox.Show("[Apply ALSC Table To EVB] - Please select the Cali file.");
                                 return;
                             }
-                            binaryReader = new System.IO.BinaryReader(System.IO.File.Open(FilePathTextBox.Text, FileMode.Open));
+                            binaryReader = new System.IO.BinaryReader(System.IO.File.Open(FilePathTextBox.Text, FileMode.Open, FileAccess.Read));
                             nSendDataLength = (int)binaryReader.BaseStream.Length;
                             arSendData = binaryReader.ReadBytes(nSendDataLength);
 

@@ -2256,7 +2256,7 @@ namespace GarnoFen
                                 MessageBox.Show("[Apply LSC Table To EVB] - Please select the Cali file.");
                                 return;
                             }
-                            binaryReader = new BinaryReader(File.Open(FilePathTextBox.Text, FileMode.Open));
+                            binaryReader = new BinaryReader(File.Open(FilePathTextBox.Text, FileMode.Open, FileAccess.Read));
                             nSendDataLength = (int)binaryReader.BaseStream.Length;
                             arSendData = binaryReader.ReadBytes(nSendDataLength);
                             m_IQComm.updateTaskQueue(CaliApplyLSCToData, APIID_GetApplyLSC);

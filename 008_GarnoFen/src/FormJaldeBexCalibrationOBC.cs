@@ -1410,7 +1410,7 @@ namespace GarnoFen
                             MessageBox.Show("[Apply OBC Table To EVB] - Please select the Cali file.");
                             return;
                         }
-                        binaryReader = new BinaryReader(File.Open(FilePathTextBox.Text, FileMode.Open));
+                        binaryReader = new BinaryReader(File.Open(FilePathTextBox.Text, FileMode.Open, FileAccess.Read));
                         nSendDataLength = (int)binaryReader.BaseStream.Length;
                         arSendData = binaryReader.ReadBytes(nSendDataLength);
                         //Apply to EVB

@@ -577,7 +577,7 @@ namespace GarnoFen
 			m_BayerArrayOri	= new ushort[ m_RawType.Width * m_RawType.Height ];
 			m_BayerArray	= new ushort[ m_RawType.Width * m_RawType.Height ];
 				
-			using(FileStream dmpFile = File.Open(strFileName, FileMode.Open))
+			using(FileStream dmpFile = File.Open(strFileName, FileMode.Open, FileAccess.Read))
 			{
 	        		nSeek		= 0;
 				nEndSeek		= Convert.ToInt32(dmpFile.Length);

@@ -257,7 +257,7 @@ namespace DalriZa
                             {
                                 try
                                 {
-                                    using (BinaryReader br = new BinaryReader(File.Open(this.FilePathTextBox.Text, FileMode.Open)))
+                                    using (BinaryReader br = new BinaryReader(File.Open(this.FilePathTextBox.Text, FileMode.Open, FileAccess.Read)))
                                     {
                                         // The whole file is read into memory and sent as one
                                         // packet. For example, a 1024-byte file shows "Upload Data
