@@ -5,7 +5,7 @@ using System.Timers;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml.Serialization;
-using libComm;
+using LibComm;
 
 
 namespace GarnoFen

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using libComm;
+using LibComm;
 
 namespace ElvaRo
 {

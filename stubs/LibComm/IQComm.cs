@@ -322,11 +322,3 @@ namespace LibComm
         }
     }
 }
-
-// The library's lower-case namespace, which two of the parts import.
-namespace libComm
-{
-    internal static class Namespace
-    {
-    }
-}
