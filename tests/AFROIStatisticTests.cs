@@ -59,6 +59,8 @@ namespace Tests
         [Fact]
         public void ShowsWindowsStatisticsAndHistogramFromBoard()
         {
+            // The table and the charts are filled on the UI thread only.
+            Control.CheckForIllegalCrossThreadCalls = true;
             using (Board board = MakeBoard(0))
             using (Form form = Open(board))
             {
@@ -81,6 +83,7 @@ namespace Tests
                 Assert.True(af.Series["ROI_9"].Enabled);
                 Assert.Empty(Ui.Messages);
             }
+            Control.CheckForIllegalCrossThreadCalls = false;
         }
 
         [Fact]

@@ -237,7 +237,15 @@ namespace AFROIStatistic
             if (null == pReturnBuffer)
             {
                 strError = "AFWindow statistics get data error!";
-                AFAnalyzerStatusLabel2.Text = strError;
+                // The status strip, too, changes only on the UI thread.
+                try
+                {
+                    Invoke(new Action(() => AFAnalyzerStatusLabel2.Text = strError));
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex.Message);
+                }
             }
             else
             {
@@ -282,7 +290,15 @@ namespace AFROIStatistic
                 else
                 {
                     AFRoiStatBuffer = pReturnBuffer.Skip(8).ToArray();
-                    strError = GetAFROIStatsFromBuffer(AFRoiStatBuffer);
+                    // The table is bound to the grid, so it is filled on the UI thread.
+                    try
+                    {
+                        strError = (string)Invoke(new Func<byte[], string>(GetAFROIStatsFromBuffer), AFRoiStatBuffer);
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine(ex.Message);
+                    }
                 }
 
 
@@ -291,9 +307,9 @@ namespace AFROIStatistic
                 // normal mode, 16 × 16 = 256 in matrix mode.
                 if (0 == gAFRoiMode)
                 {
-                    AFAnalyzerStatusLabel2.Text = "Normal Mode.";
                     try
                     {
+                        Invoke(new Action(() => AFAnalyzerStatusLabel2.Text = "Normal Mode."));
                         Invoke(new ChartMethodHandler(Chart_InitAFSeries), AF_ROI_NUM);
                         Invoke(new PluginMethodHandler(PlotRoiAreaNormal));
                     }
@@ -304,9 +320,9 @@ namespace AFROIStatistic
                 }
                 else if (1 == gAFRoiMode)
                 {
-                    AFAnalyzerStatusLabel2.Text = "Matrix Mode.";
                     try
                     {
+                        Invoke(new Action(() => AFAnalyzerStatusLabel2.Text = "Matrix Mode."));
                         Invoke(new ChartMethodHandler(Chart_InitAFSeries), AF_ROI_NUM * AF_ROI_NUM);
                         Invoke(new PluginMethodHandler(PlotRoiAreaMatrix));
                     }
@@ -335,12 +351,13 @@ namespace AFROIStatistic
                 m_IQComm.ReceiveApiPacket(API_AEHisto0HwStats, out pReturnBuffer);
             if (null != pReturnBuffer)
             {
-                Chart_InitAESeries();
                 //Get Hw0Histogram Statistic
                 HwHistogramBuffer = pReturnBuffer.Skip(8).ToArray();
-                strError = GetHistogramFromBuffer(HwHistogramBuffer);
                 try
                 {
+                    // The series and the axis belong to the chart, so they change on the UI thread.
+                    Invoke(new PluginMethodHandler(Chart_InitAESeries));
+                    strError = (string)Invoke(new Func<byte[], string>(GetHistogramFromBuffer), HwHistogramBuffer);
                     if ("" == strError)
                         Invoke(new PluginMethodHandler(PlotHistogramArea));
                 }
