@@ -184,6 +184,13 @@ namespace Tests
                     Board.Find<Button>(form, "btnLoadAwbParams").PerformClick();
                     Assert.StartsWith("Load file error!", Ui.Messages.Last());
                 }
+                // No region settings on the board.
+                File.Delete(board["WBCT"]);
+                using (Form form = Open(board))
+                {
+                    Assert.True(Ui.Until(() => Ui.Messages.Count > 0));
+                    Assert.StartsWith("AWB CT region : ", Ui.Messages[0]);
+                }
             }
         }
     }

@@ -1198,21 +1198,30 @@ namespace AwbAnalyzer
                 {
                     m_IQComm.ReceiveApiPacket(API_WBCT, out DataRecv);
                 }
-                // WBCT reply layout after the 8-byte header: start index and end index as UInt16,
-                // then one UInt16 per area value. This mirrors what ApplyAwbCTInfoToAPI sends.
-                // BitConverter reads in machine byte order.
-                DataRecv = DataRecv.Skip(8).ToArray();
-                m_AwbCtStartIndex = BitConverter.ToUInt16(DataRecv, 0);
-                m_AwbCtEndIndex = BitConverter.ToUInt16(DataRecv, 2);
-                DataRecv = DataRecv.Skip(4).ToArray();
-                // Each value takes two bytes. An odd trailing byte is ignored. Forty area values
-                // need 80 bytes after the two indices.
-                biasTemp = new int[DataRecv.Length / 2];
-                for(int i =0; i< (DataRecv.Length/2); i++)
+                // A missing reply, or one too short for the two indices, is reported like a
+                // missing statistics reply.
+                if (DataRecv == null || DataRecv.Length < 12)
                 {
-                    biasTemp[i] = BitConverter.ToUInt16(DataRecv, (i * 2));
+                    msg = "AWB CT region : " + m_IQComm.GetChipNameByID(m_IQComm.ChipIDName, STRING_OPERATE_TYPE_E.STRING_END_NO_CONCAT) + " not support.!";
                 }
-                msg = m_AwbCTCurveTool.SetCTParamAPIFormat(m_AwbCtStartIndex, m_AwbCtEndIndex, biasTemp);
+                else
+                {
+                    // WBCT reply layout after the 8-byte header: start index and end index as UInt16,
+                    // then one UInt16 per area value. This mirrors what ApplyAwbCTInfoToAPI sends.
+                    // BitConverter reads in machine byte order.
+                    DataRecv = DataRecv.Skip(8).ToArray();
+                    m_AwbCtStartIndex = BitConverter.ToUInt16(DataRecv, 0);
+                    m_AwbCtEndIndex = BitConverter.ToUInt16(DataRecv, 2);
+                    DataRecv = DataRecv.Skip(4).ToArray();
+                    // Each value takes two bytes. An odd trailing byte is ignored. Forty area values
+                    // need 80 bytes after the two indices.
+                    biasTemp = new int[DataRecv.Length / 2];
+                    for(int i =0; i< (DataRecv.Length/2); i++)
+                    {
+                        biasTemp[i] = BitConverter.ToUInt16(DataRecv, (i * 2));
+                    }
+                    msg = m_AwbCTCurveTool.SetCTParamAPIFormat(m_AwbCtStartIndex, m_AwbCtEndIndex, biasTemp);
+                }
             }
             try
             {
