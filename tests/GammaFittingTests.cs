@@ -126,6 +126,9 @@ namespace Tests
                     int[] levels = matched.Take(256).Select(line => int.Parse(line.Substring(line.IndexOf(']') + 1))).ToArray();
                     Assert.InRange(levels[100], Target(4) - 8, Target(4) + 8);
                     Assert.True(Enumerable.Range(1, 255).All(i => levels[i] >= levels[i - 1]));
+                    // No source pixel lies between the patches at 100 and 120: those levels keep
+                    // the match of 100.
+                    Assert.Equal(levels[100], levels[119]);
                 }
             }
         }
@@ -162,6 +165,43 @@ namespace Tests
                 Bitmap shown = (Bitmap)Board.Find<PictureBox>(form, "picSource").Image;
                 Assert.Equal(new Size(640, 320), shown.Size);
                 Assert.Equal(Color.FromArgb(62, 125, 187), shown.GetPixel(300, 150));
+            }
+        }
+
+        [Fact]
+        public void ImageFilesKeepPaddedRowsOddWidthsAndNoStaleLines()
+        {
+            using (Board board = new Board())
+            {
+                // 5 pixels wide: rows padded to 16 bytes and an odd last pixel. Row 0 black, row 1
+                // red.
+                Bitmap bitmap = new Bitmap(5, 2, PixelFormat.Format24bppRgb);
+                for (int x = 0; x < 5; x++)
+                {
+                    bitmap.SetPixel(x, 1, Color.Red);
+                }
+                string yuv = Path.Combine(board.Folder, "frame.yuv");
+                Assert.Equal("", ImageAnalysis.SaveBitmapToYuv(ref bitmap, yuv));
+                byte[] data = File.ReadAllBytes(yuv);
+                Assert.Equal(24, data.Length);
+                Assert.Equal(new byte[] { 0, 0, 76, 76, 76, 76 }, new[] { data[0], data[10], data[12], data[14], data[20], data[22] });
+                ImAwbBench[] bench;
+                ImageAnalysis.GetAwbBench(ref bitmap, Enumerable.Repeat(new Rectangle(0, 1, 5, 1), 6).ToArray(), out bench);
+                Assert.Equal(new double[] { 255, 0, 0 }, new[] { bench[5].AvgR, bench[5].AvgG, bench[5].AvgB });
+
+                // A folder whose name holds "raw", and files left from an earlier, longer run.
+                string folder = Directory.CreateDirectory(Path.Combine(board.Folder, "raws")).FullName;
+                File.WriteAllBytes(Path.Combine(folder, "scene_0001.raw"), new byte[4]);
+                File.WriteAllLines(Path.Combine(folder, "scene_0001.vdf"), Enumerable.Repeat("stale", 20));
+                File.WriteAllLines(Path.Combine(folder, "scenego.bat"), Enumerable.Repeat("stale", 20));
+                string template = Path.Combine(board.Folder, "template.vdf");
+                File.WriteAllLines(template, new[] { "SRCFilename = a", "DSTPath = b", "StartIdx = 0" }.Concat(Enumerable.Repeat("x", 8)));
+                System.Collections.Generic.List<string> lights = new System.Collections.Generic.List<string>();
+                ImageAnalysis.CreateCmodelVdfFiles(template, folder, ref lights);
+                Assert.Equal(new[] { Path.Combine(folder, "scene_0001.vdf") }, lights);
+                Assert.Equal(11, File.ReadAllLines(lights[0]).Length);
+                Assert.Equal("StartIdx = 1", File.ReadAllLines(lights[0])[2]);
+                Assert.Equal(new[] { "DS_2D \"" + lights[0] + "\"" }, File.ReadAllLines(Path.Combine(folder, "scenego.bat")));
             }
         }
 

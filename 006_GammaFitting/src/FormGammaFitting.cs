@@ -641,15 +641,9 @@ namespace GammaFitting
                         }
                     }
 
+                    // Several source levels may map to the same target level. If no target level
+                    // qualifies, the entry repeats the previous one.
                     m_pMatchGammaR[i] = preY;
-
-                    // Stepping preY past the last match makes the table rise by at least one per
-                    // level until it reaches 255. If no target level qualifies, the entry is the
-                    // previous one plus one.
-                    if (preY < GMA_TABLE_LENGTH - 1)
-                    {
-                        preY++;
-                    }
                 }
 
                 txbMatchGamma.Text = "";

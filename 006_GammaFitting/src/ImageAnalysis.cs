@@ -580,7 +580,11 @@ namespace GammaFitting
             {
                 //Copy the pixel data into the rgbValues array
                 rgbArray = new byte[bmpImage.Width * bmpImage.Height * bytesPerPixel];
-                Marshal.Copy(bmpData.Scan0, rgbArray, 0, rgbArray.Length);
+                // Rows are Stride bytes apart in the bitmap and packed at Width*3 in the array.
+                for (int row = 0; row < bmpImage.Height; row++)
+                {
+                    Marshal.Copy(bmpData.Scan0 + row * bmpData.Stride, rgbArray, row * bmpImage.Width * bytesPerPixel, bmpImage.Width * bytesPerPixel);
+                }
             }
             catch
             {
@@ -1004,14 +1008,18 @@ namespace GammaFitting
                 return "No data to save!";
 
             rgbValues = new byte[bmpImage.Width * bmpImage.Height * bytesPerPixel];
-            yuvValues = new byte[bmpImage.Width * bmpImage.Height * 2];
+            yuvValues = new byte[((bmpImage.Width + 1) / 2) * 4 * bmpImage.Height];
 
             //Copy the pixel data into the rgbValues array
             Rectangle rectImage = new Rectangle(0, 0, bmpImage.Width, bmpImage.Height);
             BitmapData bmpData = bmpImage.LockBits(rectImage, ImageLockMode.ReadOnly, pixelFormat);
             try
             {
-                Marshal.Copy(bmpData.Scan0, rgbValues, 0, rgbValues.Length);
+                // Rows are Stride bytes apart in the bitmap and packed at Width*3 in the array.
+                for (int row = 0; row < bmpImage.Height; row++)
+                {
+                    Marshal.Copy(bmpData.Scan0 + row * bmpData.Stride, rgbValues, row * bmpImage.Width * bytesPerPixel, bmpImage.Width * bytesPerPixel);
+                }
             }
             finally
             {
@@ -1022,23 +1030,22 @@ namespace GammaFitting
             idx = 0;
             for (int y = 0; y < bmpImage.Height; y++)
             {
-                // Two pixels are consumed per step, so an odd width reads one pixel past the row
-                // end (and past the buffer on the last row). Each pair yields 4 bytes: Y0, Cb0,
-                // Y1, Cr0, so the output is 2 bytes per pixel. Only the first pixel's chroma is
-                // kept.
+                // Two pixels are consumed per step; with an odd width the last pixel of a row is
+                // paired with itself. Each pair yields 4 bytes: Y0, Cb0, Y1, Cr0, so the output
+                // is 2 bytes per pixel. Only the first pixel's chroma is kept.
                 for (int x = 0; x < bmpImage.Width; x += 2)
                 {
-                    // Relies on rows being packed at Width*3 bytes, as in the other buffer
-                    // readers.
                     index = (y * bmpImage.Width + x) * bytesPerPixel;
 
                     R1 = rgbValues[index + 2];  //R
                     G1 = rgbValues[index + 1];  //G
                     B1 = rgbValues[index]; // b
 
-                    R2 = rgbValues[index + 5];  //R
-                    G2 = rgbValues[index + 4];  //G
-                    B2 = rgbValues[index + 3]; // b
+                    if (x + 1 < bmpImage.Width)
+                        index += bytesPerPixel;
+                    R2 = rgbValues[index + 2];  //R
+                    G2 = rgbValues[index + 1];  //G
+                    B2 = rgbValues[index]; // b
 
                     RGB2YCbCr(R1, G1, B1, ref Y00, ref Cu00, ref Cv00);
                     RGB2YCbCr(R2, G2, B2, ref Y02, ref Cu02, ref Cv02);
@@ -1133,17 +1140,13 @@ namespace GammaFitting
 
             foreach (string sPath in sRawFiles)
             {
-                // Replaces every "raw" substring in the whole path, not only the extension, so a
-                // folder or file name containing "raw" is also rewritten.
-                sTarget = sPath.Replace("raw", sBinExt);
+                sTarget = Path.ChangeExtension(sPath, sBinExt);
                 string[] sTemp = Path.GetFileNameWithoutExtension(sTarget).Split('_');
                 // The file name must end in "_<number>"; a non-numeric last part makes
                 // Convert.ToUInt32 throw and stops the whole run part-way.
                 idxStart = Convert.ToUInt32(sTemp[sTemp.Length - 1]);
 
-                // OpenOrCreate does not truncate, so a shorter new file leaves trailing bytes from
-                // an older, longer one.
-                using (FileStream fileSrc = File.Open(sTarget, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                using (FileStream fileSrc = File.Open(sTarget, FileMode.Create, FileAccess.ReadWrite))
                 {
                     using (StreamWriter writer = new StreamWriter(fileSrc))
                     {
@@ -1177,15 +1180,13 @@ namespace GammaFitting
             // create bat
             sTarget = strFolder + "\\scenego.bat";
 
-            // Also opened without truncation, so an older, longer scenego.bat keeps its extra
-            // trailing lines.
-            using (FileStream fileSrc = File.Open(sTarget, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+            using (FileStream fileSrc = File.Open(sTarget, FileMode.Create, FileAccess.ReadWrite))
             {
                 using (StreamWriter writer = new StreamWriter(fileSrc))
                 {
                     foreach (string sPath in sRawFiles)
                     {
-                        sLine = "DS_2D \"" + sPath.Replace("raw", sBinExt) + "\"";
+                        sLine = "DS_2D \"" + Path.ChangeExtension(sPath, sBinExt) + "\"";
                         writer.WriteLine(sLine);
                     }
                 }
@@ -1194,7 +1195,7 @@ namespace GammaFitting
             lightList.Clear();
             foreach (string sPath in sRawFiles)
             {
-                lightList.Add(sPath.Replace("raw", sBinExt));
+                lightList.Add(Path.ChangeExtension(sPath, sBinExt));
             }
         }
     }
