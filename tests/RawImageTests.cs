@@ -95,6 +95,22 @@ namespace Tests
             File.Delete(path);
         }
 
+        [Fact]
+        public void GarnoFenDemosaicAveragesAtSixteenBits()
+        {
+            string path = MakeRaw(7, 6, 1000, 2000, 3000);
+            GarnoFen.RawImage raw = new GarnoFen.RawImage();
+            raw.m_RawType.Width = 7;
+            raw.m_RawType.Height = 6;
+            raw.m_RawType.InputDataBits = 12;
+            raw.m_RawType.OutputDataBits = 16;
+            raw.OpenFile(path);
+            raw.ApplyDM();
+            raw.RGBArrayToBitmap();
+            Assert.Equal(Color.FromArgb(62, 125, 187), raw.GetBmpRGBArray().GetPixel(2, 2));
+            File.Delete(path);
+        }
+
         [Theory]
         [InlineData(255, new byte[] { 10, 20, 30, 40, 50, 60 })]
         [InlineData(65535, new byte[] { 10, 10, 20, 20, 30, 30, 40, 40, 50, 50, 60, 60 })]

@@ -728,8 +728,8 @@ namespace RAWAnalyzer
         }
 
         /// <summary>
-        /// Writes each sample as a little-endian 16-bit value, low byte first, into a
-        /// 48-bit-per-pixel bitmap.
+        /// Writes each sample as a little-endian 16-bit value, low byte first, into all three
+        /// channels of a 48-bit-per-pixel bitmap. Rows are copied as in RGBArrayToBitmap.
         /// </summary>
         public void BayerArrayTo16Bitmap()
         {
@@ -737,7 +737,7 @@ namespace RAWAnalyzer
 
             m_BmpBayerArray = new Bitmap(m_RawType.Width, m_RawType.Height, PixelFormat.Format48bppRgb);
 
-            byte[] Tmp = new byte[(m_BayerArray.Length * 2)];
+            byte[] Tmp = new byte[(m_BayerArray.Length * 6)];
             int val = 0;
 
             Array.Clear(Tmp, 0, Tmp.Length);
@@ -749,8 +749,11 @@ namespace RAWAnalyzer
                     
                     val = Convert.ToInt32(m_BayerArray[idx]);
 
-                    Tmp[idx * 2 + 0] = Convert.ToByte(val & 0xFF);
-                    Tmp[idx * 2 + 1] = Convert.ToByte(val >> 8);
+                    for (var c = 0; c < 3; c++)
+                    {
+                        Tmp[idx * 6 + c * 2 + 0] = Convert.ToByte(val & 0xFF);
+                        Tmp[idx * 6 + c * 2 + 1] = Convert.ToByte(val >> 8);
+                    }
 
                 }
             }
@@ -760,7 +763,10 @@ namespace RAWAnalyzer
                                    ImageLockMode.ReadWrite,
                                    m_BmpBayerArray.PixelFormat);
 
-            System.Runtime.InteropServices.Marshal.Copy(Tmp, 0, data.Scan0, Tmp.Length);
+            for (var j = 0; j < m_RawType.Height; j++)
+            {
+                System.Runtime.InteropServices.Marshal.Copy(Tmp, j * m_RawType.Width * 6, data.Scan0 + j * data.Stride, m_RawType.Width * 6);
+            }
             m_BmpBayerArray.UnlockBits(data);
 
         }

@@ -61,8 +61,7 @@ namespace GarnoFen
 
 			int X, Y, nImageBufferPos;
 
-			// Full scale is taken from InputDataBits even though the buffer was already rescaled
-			// to OutputDataBits in OpenFile; the two must agree for the clamp to match the data.
+			// Full scale is that of OutputDataBits, to which OpenFile rescaled the buffer.
 			int maxOutputDataVal	= (int)(Math.Pow(2, m_RawType.OutputDataBits) - 1);
 
 			for(Y = 0; Y < m_RawType.Height; Y++)
@@ -441,9 +440,8 @@ namespace GarnoFen
 							k2 = -(pix5x5[1,3] -  CrossCheck_v3(pix5x5, 1, 3, X,Y));
 							k3 = -(pix5x5[3,3] -  CrossCheck_v3(pix5x5, 3, 3, X,Y));
 							// The diagonal neighbours carry the opposite colour. Their four
-							// differences are averaged by a shift that equals 2 only when
-							// OutputDataBits is 12.
-							int K_LB = (k0 + k1 + k2 + k3 + 2) >> (m_RawType.OutputDataBits - 10);
+							// differences are averaged.
+							int K_LB = (k0 + k1 + k2 + k3 + 2) >> 2;
 
 							int	C_other = Math.Max(Math.Min((Chor-K_LB),1023),0);
 							if(pColor == BAYER_COLOR.BAYER_COLOR_R)
@@ -696,15 +694,15 @@ namespace GarnoFen
 			m_BmpBayerArray.UnlockBits(imageData);
         }
         /// <summary>
-        /// Writes raw samples into a 48bpp bitmap as two little-endian bytes per pixel, so the
-        /// buffer holds Width*Height*2 bytes against the bitmap's 6 bytes per pixel.
+        /// Writes each raw sample into the three channels of a 48bpp bitmap as two little-endian
+        /// bytes each, 6 bytes per pixel; rows are copied at the bitmap's stride.
         /// </summary>
         public void BayerArrayTo16Bitmap()
         {
 			int i						= 0;
 
 			m_BmpBayerArray	    = new Bitmap(m_RawType.Width, m_RawType.Height, PixelFormat.Format48bppRgb);
-			byte[] buf			= new byte[m_BayerArray.Length * 2];
+			byte[] buf			= new byte[m_BayerArray.Length * 6];
 			int pixel			= 0;
             			System.Array.Clear(buf, 0, buf.Length);
 
@@ -715,14 +713,18 @@ namespace GarnoFen
 					int nImageBufferPos	    = (y * m_RawType.Width) + x;
 					
 					pixel	                = Convert.ToInt32(m_BayerArray[nImageBufferPos]);
-					buf[i++]	            = Convert.ToByte(pixel & 0xFF);
-					buf[i++]	            = Convert.ToByte(pixel >> 8);
+					for(int c = 0; c < 3; c++)
+					{
+						buf[i++]	            = Convert.ToByte(pixel & 0xFF);
+						buf[i++]	            = Convert.ToByte(pixel >> 8);
+					}
 				}
 			}
 
 			BitmapData imageData	        = m_BmpBayerArray.LockBits(new Rectangle(0, 0, m_BmpBayerArray.Width, m_BmpBayerArray.Height), ImageLockMode.ReadWrite, m_BmpBayerArray.PixelFormat);			
             		int size                = Math.Abs(imageData.Stride) * imageData.Height;
-			System.Runtime.InteropServices.Marshal.Copy(buf, 0, imageData.Scan0, buf.Length);
+			for(int y = 0; y < m_RawType.Height; y++)
+				System.Runtime.InteropServices.Marshal.Copy(buf, y * m_RawType.Width * 6, imageData.Scan0 + y * imageData.Stride, m_RawType.Width * 6);
 			m_BmpBayerArray.UnlockBits(imageData);
         }
 		/// <summary>
