@@ -245,6 +245,43 @@ namespace Tests
         }
 
         [Fact]
+        public void LscRefusesEntriesAndFailedRunsAndReleasesOldZooms()
+        {
+            using (Board board = MakeBoard(27, 17))
+            {
+                Form main;
+                FormJaldeBexCalibrationLSC lsc = Open<FormJaldeBexCalibrationLSC>(board, ChipID.I5, out main);
+                LoadRaw(lsc, MakeRaw(board, (c, x, y) => 2000), "GenTable");
+                // Enter on text that is no number in range gives the out-of-bound message.
+                TextBox center = Board.Find<TextBox>(lsc, "InputCenterX_TextBox"), ctNum = Board.Find<TextBox>(lsc, "CTNum");
+                center.Text = "";
+                Ui.Press(center, Keys.Enter);
+                Assert.Equal("InputCenterX is out of bound (range: 0~32).", Ui.Messages.Last());
+                foreach (string text in new[] { "x", "70000" })
+                {
+                    ctNum.Text = text;
+                    Ui.Press(ctNum, Keys.Enter);
+                    Assert.Equal("CTNum is out of bound (range: 1~3).", Ui.Messages.Last());
+                    Assert.Equal("3", ctNum.Text);
+                }
+
+                // CT Num left unentered, then Dump Data: the run fails, and nothing is stored or
+                // offered to apply.
+                ctNum.Text = "x";
+                Board.Find<CheckBox>(lsc, "DumpData").Checked = true;
+                Board.Find<Button>(lsc, "GenTable").PerformClick();
+                Assert.StartsWith("LSC calibration fail!!", Ui.Messages.Last());
+                Assert.False(Board.Find<Button>(lsc, "CaliApply").Enabled);
+
+                lsc.DisplayImage_Zoom(200);
+                Bitmap zoom = (Bitmap)Field(lsc, "m_bmpZoomImage");
+                lsc.DisplayImage_Zoom(300);
+                Assert.Throws<ArgumentException>(() => zoom.Width);
+                main.Dispose();
+            }
+        }
+
+        [Fact]
         public void AlscGainsPerGridNodeAndApply()
         {
             using (Board board = MakeBoard(15, 17))
@@ -264,6 +301,17 @@ namespace Tests
                 // After GridX, GridY, the CTs, the delta modes and the two 16-byte LUTs.
                 Assert.True(Ui.Until(() => BitConverter.ToUInt16(board.Read("GetALSC"), 4 + 16 + 32 + 2 * (8 * 15 + 7)) == 1024));
                 Assert.Equal(15, board.Read("GetALSC")[4]);
+
+                // As in LSC: entries that are no number, and a failed run.
+                TextBox gridX = Board.Find<TextBox>(alsc, "GridX_TextBox"), ctNum = Board.Find<TextBox>(alsc, "CTNum");
+                gridX.Text = "x";
+                Ui.Press(gridX, Keys.Enter);
+                Assert.Equal("GridX is out of bound (range: 0~15).", Ui.Messages.Last());
+                ctNum.Text = "x";
+                Board.Find<CheckBox>(alsc, "DumpData").Checked = true;
+                Board.Find<Button>(alsc, "GenTable").PerformClick();
+                Assert.StartsWith("ALSC calibration fail!!", Ui.Messages.Last());
+                Assert.Equal(1024, Row(table, 8)[7]);
                 main.Dispose();
             }
         }

@@ -551,6 +551,8 @@ namespace GarnoFen
                             }
                         }
 
+                        // The previous zoom is released once the new one is shown.
+                        Bitmap bmpPreviousZoom = m_bmpZoomImage;
                         m_bmpZoomImage = new Bitmap(nZoomWidth, nZoomHeight);
                         using (Graphics gfx = Graphics.FromImage(m_bmpZoomImage))
                         {
@@ -567,6 +569,8 @@ namespace GarnoFen
                         }
 
                         ShowImagePictureBox.Image = m_bmpZoomImage;
+                        if (bmpPreviousZoom != null)
+                            bmpPreviousZoom.Dispose();
                         this.Refresh();
 
                         Console.Write("DisplayImage_Zoom(), (x,y,w,h) = ({0},{1},{2},{3})\n",
@@ -1470,7 +1474,10 @@ namespace GarnoFen
             }
             catch (Exception ex)
             {
+                // A failed run stores no table and enables no apply.
                 Console.WriteLine("{0}", ex);
+                MessageBox.Show("ALSC calibration fail!!" + Environment.NewLine + ex.Message);
+                return;
             }
 
             // With Keep Cali Data on, only the target CT slot of each colour is overwritten, and
@@ -2186,12 +2193,13 @@ namespace GarnoFen
             GenTable.Enabled = false;
             if (e.KeyCode == Keys.Enter)
             {
-                UInt16 cellValue = (UInt16)Convert.ToDouble(GridX_TextBox.Text);
+                double cellValue;
+                bool isNumeric = double.TryParse(GridX_TextBox.Text, out cellValue);
 
                 // The grid size is checked against GridX_MAX, which the table arrays are sized by.
-                if (cellValue >= 0 && cellValue <= GridX_MAX)
+                if (isNumeric && cellValue >= 0 && cellValue <= GridX_MAX)
                 {
-                    GridX = Convert.ToByte(cellValue);
+                    GridX = (byte)cellValue;
                 }
                 else
                 {
@@ -2212,11 +2220,12 @@ namespace GarnoFen
             GenTable.Enabled = false;
             if (e.KeyCode == Keys.Enter)
             {
-                UInt16 cellValue = (UInt16)Convert.ToDouble(GridY_TextBox.Text);
+                double cellValue;
+                bool isNumeric = double.TryParse(GridY_TextBox.Text, out cellValue);
 
-                if (cellValue >= 0 && cellValue <= GridY_MAX)
+                if (isNumeric && cellValue >= 0 && cellValue <= GridY_MAX)
                 {
-                    GridY = Convert.ToByte(cellValue);
+                    GridY = (byte)cellValue;
                 }
                 else
                 {
@@ -2237,11 +2246,12 @@ namespace GarnoFen
             GenTable.Enabled = false;
             if (e.KeyCode == Keys.Enter)
             {
-                UInt16 cellValue = (UInt16)Convert.ToDouble(CT_TextBox.Text);
+                double cellValue;
+                bool isNumeric = double.TryParse(CT_TextBox.Text, out cellValue);
                 // The colour temperature must be 1–20000. Otherwise the box shows the last
                 // accepted CT again.
-                if (cellValue >= 1 && cellValue <= 20000)
-                    CT = cellValue;
+                if (isNumeric && cellValue >= 1 && cellValue <= 20000)
+                    CT = (UInt16)cellValue;
                 else
                 {
                     CT_TextBox.Text = Convert.ToString(CT);
@@ -2281,8 +2291,8 @@ namespace GarnoFen
             GenTable.Enabled = false;
             if (e.KeyCode == Keys.Enter)
             {
-                byte cellValue = Convert.ToByte(CTNum.Text);
-                if (cellValue >= CT_NUMBER_MIN && cellValue <= CT_NUMBER_MAX)
+                ushort cellValue = 0;
+                if (IsUInt16Numeric(CTNum.Text, ref cellValue) && cellValue >= CT_NUMBER_MIN && cellValue <= CT_NUMBER_MAX)
                 {
                     // Changing the CT count unchecks and disables Keep. The next GenTable then
                     // zeros every slot except the target, rather than keeping tables from the old

@@ -629,7 +629,8 @@ namespace GarnoFen
                         }
                     }
 
-                    // Create Image.
+                    // Create Image. The previous zoom is released once the new one is shown.
+                    Bitmap bmpPreviousZoom = m_bmpZoomImage;
                     m_bmpZoomImage = new Bitmap(nWidth, nHeight);
 
                     using (Graphics m_Graphics = Graphics.FromImage(m_bmpZoomImage))
@@ -652,6 +653,8 @@ namespace GarnoFen
                     }
 
                     ShowImagePictureBox.Image = m_bmpZoomImage;
+                    if (bmpPreviousZoom != null)
+                        bmpPreviousZoom.Dispose();
                     this.Refresh();
 
                     Console.Write("DisplayImage_Zoom(), (x,y,w,h) = ({0},{1},{2},{3})\n", m_imageCurrentStartPoint.X, m_imageCurrentStartPoint.Y, nWidth, nHeight);
@@ -1039,11 +1042,13 @@ namespace GarnoFen
 
             if (e.KeyCode == Keys.Return)
             {
-                // The upper bound is the raw width from the current raw format.
-                UInt16 nInputCenterX = (UInt16)Convert.ToDouble(InputCenterX_TextBox.Text);
+                // The upper bound is the raw width from the current raw format. Text that is no
+                // number is out of bound too.
+                double nInputCenterX;
+                bool isNumeric = double.TryParse(InputCenterX_TextBox.Text, out nInputCenterX);
 
-                if (nInputCenterX >= 0 && nInputCenterX <= gRawImage.m_RawType.Width)
-                    InputCenterX = nInputCenterX;
+                if (isNumeric && nInputCenterX >= 0 && nInputCenterX <= gRawImage.m_RawType.Width)
+                    InputCenterX = (UInt16)nInputCenterX;
                 else
                 {
                     InputCenterX_TextBox.Text = Convert.ToString(InputCenterX);
@@ -1068,10 +1073,11 @@ namespace GarnoFen
 
             if (e.KeyCode == Keys.Return)
             {
-                UInt16 nInputCenterY = (UInt16)Convert.ToDouble(InputCenterY_TextBox.Text);
+                double nInputCenterY;
+                bool isNumeric = double.TryParse(InputCenterY_TextBox.Text, out nInputCenterY);
 
-                if (nInputCenterY >= 0 && nInputCenterY <= gRawImage.m_RawType.Height)
-                    InputCenterY = nInputCenterY;
+                if (isNumeric && nInputCenterY >= 0 && nInputCenterY <= gRawImage.m_RawType.Height)
+                    InputCenterY = (UInt16)nInputCenterY;
                 else
                 {
                     InputCenterY_TextBox.Text = Convert.ToString(InputCenterY);
@@ -1096,11 +1102,12 @@ namespace GarnoFen
 
             if (e.KeyCode == Keys.Return)
             {
-                UInt16 nCT = (UInt16)Convert.ToDouble(CT_TextBox.Text);
+                double nCT;
+                bool isNumeric = double.TryParse(CT_TextBox.Text, out nCT);
 
                 // The accepted range is 1..20000.
-                if (nCT >= 1 && nCT <= 20000)
-                    CT = nCT;
+                if (isNumeric && nCT >= 1 && nCT <= 20000)
+                    CT = (UInt16)nCT;
                 else
                 {
                     CT_TextBox.Text = Convert.ToString(CT);
@@ -1655,7 +1662,10 @@ namespace GarnoFen
             }
             catch (Exception ex)
             {
+                // A failed run stores no table and enables no apply.
                 Console.WriteLine("{0}", ex);
+                MessageBox.Show("LSC calibration fail!!" + Environment.NewLine + ex.Message);
+                return;
             }
 
 
@@ -2435,10 +2445,10 @@ namespace GarnoFen
 
             if (e.KeyCode == Keys.Return)
             {
-                UInt16 nCTNumber = Convert.ToUInt16(CTNum.Text);
+                UInt16 nCTNumber = 0;
                 // A CT Num of 1..3 sets the highest CT index to CT Num − 1. It also turns Keep
                 // Cali Data off and disables it until the next GenTable run.
-                if (nCTNumber >= CT_NUMBER_MIN && nCTNumber <= CT_NUMBER_MAX)
+                if (IsUInt16Numeric(CTNum.Text, ref nCTNumber) && nCTNumber >= CT_NUMBER_MIN && nCTNumber <= CT_NUMBER_MAX)
                 {
                     CTIndex_Numeric.Maximum = nCTNumber-1;
                     KeepCaliData.Enabled = false;
@@ -2467,9 +2477,9 @@ namespace GarnoFen
 
             if (e.KeyCode == Keys.Return)
             {
-                UInt16 nRatioThreshold_value = Convert.ToUInt16(RatioThreshold_value.Text);
+                UInt16 nRatioThreshold_value = 0;
                 // The accepted range is 0..25600.
-                if (nRatioThreshold_value >= 0 && nRatioThreshold_value <= 25600)
+                if (IsUInt16Numeric(RatioThreshold_value.Text, ref nRatioThreshold_value) && nRatioThreshold_value >= 0 && nRatioThreshold_value <= 25600)
                 {
                     Ratio_Threshold = nRatioThreshold_value;
                 }
@@ -2494,11 +2504,11 @@ namespace GarnoFen
 
             if (e.KeyCode == Keys.Return)
             {
-                byte nSegmentLength_value = Convert.ToByte(SegmentLengthValue.Text);
+                UInt16 nSegmentLength_value = 0;
                 // The accepted range is 1..TableSize (32).
-                if (nSegmentLength_value >= 1 && nSegmentLength_value <= TableSize)
+                if (IsUInt16Numeric(SegmentLengthValue.Text, ref nSegmentLength_value) && nSegmentLength_value >= 1 && nSegmentLength_value <= TableSize)
                 {
-                    SegmentLength = nSegmentLength_value;
+                    SegmentLength = (byte)nSegmentLength_value;
                 }
                 else
                 {
@@ -2521,11 +2531,11 @@ namespace GarnoFen
 
             if (e.KeyCode == Keys.Return)
             {
-                byte nInputOrientation = Convert.ToByte(InputOrientation.Text);
+                UInt16 nInputOrientation = 0;
                 // The accepted range is 0..3.
-                if (nInputOrientation >= 0 && nInputOrientation <= 3)
+                if (IsUInt16Numeric(InputOrientation.Text, ref nInputOrientation) && nInputOrientation >= 0 && nInputOrientation <= 3)
                 {
-                    InOrientation = nInputOrientation;
+                    InOrientation = (byte)nInputOrientation;
                 }
                 else
                 {

@@ -488,6 +488,8 @@ namespace GarnoFen
                             ResetImagePosition();
                         }
                     }
+                    // The previous zoom is released once the new one is shown.
+                    Bitmap bmpPreviousZoom = m_bmpZoomImage;
                     m_bmpZoomImage = new Bitmap(imgWidth, imgHeight);
                     using (Graphics g = Graphics.FromImage(m_bmpZoomImage))
                     {
@@ -500,6 +502,8 @@ namespace GarnoFen
                         g.DrawImage(m_bmpOriginalImage, new Rectangle(0, 0, imgWidth, imgHeight), 0, 0, m_bmpOriginalImage.Width, m_bmpOriginalImage.Height, GraphicsUnit.Pixel, attri);
                     }
                     ShowImagePictureBox.Image = m_bmpZoomImage;
+                    if (bmpPreviousZoom != null)
+                        bmpPreviousZoom.Dispose();
                     Refresh();
                     Console.Write("DisplayImage_Zoom(), (x,y,w,h) = ({0},{1},{2},{3})\n", m_imageCurrentStartPoint.X, m_imageCurrentStartPoint.Y, imgWidth, imgHeight);
                 }
@@ -1204,10 +1208,11 @@ namespace GarnoFen
             }
             catch (Exception exce)
             {
+                // A failed run redraws no table and enables no apply.
                 Console.WriteLine("{0}", exce);
+                MessageBox.Show("OBC calibration fail!!" + Environment.NewLine + exce.Message);
+                return;
             }
-            // These lines run even after an exception, so the table is redrawn and both apply
-            // buttons are enabled whatever the outcome.
             ShowRGBTable();
             btn_ApplyToCamera.Enabled = true;
             CaliApply.Enabled = true;
