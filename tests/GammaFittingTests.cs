@@ -193,7 +193,8 @@ namespace Tests
                 string folder = Directory.CreateDirectory(Path.Combine(board.Folder, "raws")).FullName;
                 File.WriteAllBytes(Path.Combine(folder, "scene_0001.raw"), new byte[4]);
                 File.WriteAllLines(Path.Combine(folder, "scene_0001.vdf"), Enumerable.Repeat("stale", 20));
-                File.WriteAllLines(Path.Combine(folder, "scenego.bat"), Enumerable.Repeat("stale", 20));
+                // The batch file under the name the code gives it.
+                File.WriteAllLines(folder + "\\scenego.bat", Enumerable.Repeat("stale", 20));
                 string template = Path.Combine(board.Folder, "template.vdf");
                 File.WriteAllLines(template, new[] { "SRCFilename = a", "DSTPath = b", "StartIdx = 0" }.Concat(Enumerable.Repeat("x", 8)));
                 System.Collections.Generic.List<string> lights = new System.Collections.Generic.List<string>();
@@ -201,7 +202,7 @@ namespace Tests
                 Assert.Equal(new[] { Path.Combine(folder, "scene_0001.vdf") }, lights);
                 Assert.Equal(11, File.ReadAllLines(lights[0]).Length);
                 Assert.Equal("StartIdx = 1", File.ReadAllLines(lights[0])[2]);
-                Assert.Equal(new[] { "DS_2D \"" + lights[0] + "\"" }, File.ReadAllLines(Path.Combine(folder, "scenego.bat")));
+                Assert.Equal(new[] { "DS_2D \"" + lights[0] + "\"" }, File.ReadAllLines(folder + "\\scenego.bat"));
             }
         }
 
