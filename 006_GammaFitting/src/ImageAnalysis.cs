@@ -993,7 +993,6 @@ namespace GammaFitting
             int R1, R2, G1, G2, B1, B2;
             int Y00 = 0, Cu00 = 0, Cv00 = 0, Y02 = 0, Cu02 = 0, Cv02 = 0;
             const int bytesPerPixel = 3;
-            const PixelFormat pixelFormat = PixelFormat.Format24bppRgb;
 
             byte[] rgbValues;
             byte[] yuvValues;
@@ -1007,24 +1006,10 @@ namespace GammaFitting
             if (strFileName == "" || bmpImage == null)
                 return "No data to save!";
 
-            rgbValues = new byte[bmpImage.Width * bmpImage.Height * bytesPerPixel];
             yuvValues = new byte[((bmpImage.Width + 1) / 2) * 4 * bmpImage.Height];
 
-            //Copy the pixel data into the rgbValues array
-            Rectangle rectImage = new Rectangle(0, 0, bmpImage.Width, bmpImage.Height);
-            BitmapData bmpData = bmpImage.LockBits(rectImage, ImageLockMode.ReadOnly, pixelFormat);
-            try
-            {
-                // Rows are Stride bytes apart in the bitmap and packed at Width*3 in the array.
-                for (int row = 0; row < bmpImage.Height; row++)
-                {
-                    Marshal.Copy(bmpData.Scan0 + row * bmpData.Stride, rgbValues, row * bmpImage.Width * bytesPerPixel, bmpImage.Width * bytesPerPixel);
-                }
-            }
-            finally
-            {
-                bmpImage.UnlockBits(bmpData);
-            }
+            //Copy the pixel data into the rgbValues array, rows packed at Width*3
+            BmpToRgbArray(ref bmpImage, out rgbValues);
 
             index = 0;
             idx = 0;
