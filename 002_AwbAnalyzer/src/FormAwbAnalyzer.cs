@@ -1202,7 +1202,8 @@ namespace AwbAnalyzer
                 // missing statistics reply.
                 if (DataRecv == null || DataRecv.Length < 12)
                 {
-                    msg = "AWB CT region : " + m_IQComm.GetChipNameByID(m_IQComm.ChipIDName, STRING_OPERATE_TYPE_E.STRING_END_NO_CONCAT) + " not support.!";
+                    this.chipname = m_IQComm.GetChipNameByID(m_IQComm.ChipIDName, STRING_OPERATE_TYPE_E.STRING_END_NO_CONCAT);
+                    msg = "AWB CT region : " + this.chipname + " not support.!";
                 }
                 else
                 {
