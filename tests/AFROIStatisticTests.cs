@@ -9,8 +9,16 @@ using Xunit;
 
 namespace Tests
 {
-    public class AFROIStatisticTests
+    public class AFROIStatisticTests : IDisposable
     {
+        /// <summary>
+        /// The cross-thread check one test turns on goes off again, passed or failed.
+        /// </summary>
+        public void Dispose()
+        {
+            Control.CheckForIllegalCrossThreadCalls = false;
+        }
+
         /// <summary>
         /// 16 windows, window i at (40 + 60i, 100 + 50i), 50 x 40; statistics of 2^31 and more.
         /// </summary>
@@ -83,7 +91,6 @@ namespace Tests
                 Assert.True(af.Series["ROI_9"].Enabled);
                 Assert.Empty(Ui.Messages);
             }
-            Control.CheckForIllegalCrossThreadCalls = false;
         }
 
         [Fact]
